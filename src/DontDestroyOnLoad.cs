@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour
+{
+    void Awake()
+    {
+        // Passing the component keeps its whole GameObject alive across scene loads.
+        DontDestroyOnLoad(this);
+    }
+}

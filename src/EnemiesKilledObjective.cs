@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class EnemiesKilledObjective : ObjectiveBase {
+
+	public int targetKills;
+	
+	private int currentKills;
+	
+	public override void ActivateObjective(){
+		Debug.Log("asdjfklajfdlks");
+		base.ActivateObjective();
+		// Sends the number of kills still needed, for example targetKills 10 with 3 kills sends 7.
+		EventManager<int>.Broadcast(GAME_EVENTS.INTERFACE_ENEMY_KILLED_COUNT_UPDATED, targetKills - currentKills);
+	}
+
+	private void Awake(){
+		objectiveType = ObjectiveBase.EObjectiveType.ENEMY_KILLS;
+	}
+	
+	private void OnEnable(){
+		EventManager<EnemyBase>.AddListener( GAME_EVENTS.GAMEPLAY_ENEMY_KILLED, OnEnemyKilled );
+	}
+	private void OnDisable(){
+		EventManager<EnemyBase>.RemoveListener( GAME_EVENTS.GAMEPLAY_ENEMY_KILLED, OnEnemyKilled );
+	}
+	
+	private void OnEnemyKilled(EnemyBase enemy){
+		// Kills made before activation do not count.
+		if(objectiveActive == false){ return;}
+		currentKills++;
+		EventManager<int>.Broadcast(GAME_EVENTS.INTERFACE_ENEMY_KILLED_COUNT_UPDATED, targetKills - currentKills);
+		// Uses >= so that kills arriving after the target is reached still end the game as a win.
+		if(currentKills >= targetKills){
+			GameManager.Instance.EndGame(true);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Keyboard : InputMethod
+{
+    /// <summary>
+    /// Angles are 0 up, 180 down, -90 left and 90 right, at full speed and with no camera offset.
+    /// Each held key makes its own call in this order, so no diagonal angle is ever sent.
+    /// </summary>
+    public override void OnUpdate(Hero player)
+    {
+        if (Input.GetKey(KeyCode.UpArrow))
+        {
+            player.SetControlDirection(0, 0, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.DownArrow))
+        {
+            player.SetControlDirection(0, 180.0f, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.LeftArrow))
+        {
+            player.SetControlDirection(0, -90.0f, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.RightArrow))
+        {
+            player.SetControlDirection(0, 90.0f, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.W))
+        {
+            player.SetControlDirection(0, 0, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.S))
+        {
+            player.SetControlDirection(0, 180.0f, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.A))
+        {
+            player.SetControlDirection(0, -90.0f, 1.0f);
+        }
+        if (Input.GetKey(KeyCode.D))
+        {
+            player.SetControlDirection(0, 90.0f, 1.0f);
+        }
+    }
+}
