@@ -22,7 +22,7 @@ public class FacebookConnectButton : MonoBehaviour
     private void OnLogin(SERVICE_RESULTS result, string error)
     {
         // Only success recolours the button; failures are ignored.
-        if (result == SERVICE_RESULTS.SUCCESS)
+        if (result == SERVICE_RESULTS.SUCCESSFUL)
         {
             ChangeColorToBlue();
         }

@@ -13,18 +13,17 @@ public class FlurryCustomSessionDataLogs : MonoBehaviour
         FlurryAnalytics.Instance().LogEvent("Settings_Game_Language", new string[]{"language:" + Language.CurrentLanguage().ToString()});
 
         // The FB setting is logged only if the key was ever saved; a stored 1 means enabled.
-        if (PlayerPrefs.HasKey("AutoFBLogin"))
+        if (PlayerPrefs.HasKey("FBAutoLogin"))
         {
-            bool autoFBLogin = PlayerPrefs.GetInt("AutoFBLogin") == 1;
+            bool autoFBLogin = PlayerPrefs.GetInt("FBAutoLogin") == 1;
             FlurryAnalytics.Instance().LogEvent("Settings_Game_FBLogin", new string[] { "enabled:" + autoFBLogin.ToString() });
         }
 
         if (PlayerPrefs.HasKey("AutoGameServiceLogin"))
         {
             bool autoGameServiceLogin = PlayerPrefs.GetInt("AutoGameServiceLogin") == 1;
+            FlurryAnalytics.Instance().LogEvent("Settings_Game_GameServiceLogin", new string[] { "enabled:" + autoGameServiceLogin.ToString() });
         }
-
-        FlurryAnalytics.Instance().LogEvent("Settings_Game_GameServiceLogin", new string[] { "enabled:" + enabled.ToString() });
 
         // Reads UserDataManager's totals as they stand when Start runs.
         System.Collections.Generic.Dictionary<string, string> userParams = new System.Collections.Generic.Dictionary<string, string>();

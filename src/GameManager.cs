@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 
 
 /// <summary>
@@ -374,7 +373,7 @@ public class GameManager : MonoSingleton<GameManager>
 			// Checked on any of the first five levels, once at least five levels exist; 15 stars
 			// means three on each of five levels.
 			if (currentLevelNumber >= 0 && currentLevelNumber <= 4 && UserDataManager.Instance.GetLevelCount() >= 5) {
-				int totalStarsEarned = UserDataManager.Instance.GetTotalStarsInLevels(0, 6);			
+				int totalStarsEarned = UserDataManager.Instance.GetTotalStarsInLevels(0, 5);			
 				Debug.Log("Checking achievement");
 				Debug.Log("TotalStarts " + totalStarsEarned);
 				if (totalStarsEarned >= 15)

@@ -6,9 +6,9 @@ public class GooglePlayService : MonoSingleton<GooglePlayService>
 
     /// <summary>
     /// Activate makes Play Games the Social platform. Login and score posting rely on this having
-    /// run.
+    /// run, so it runs when the service wakes, before the menu's Awake logs in.
     /// </summary>
-    void Start()
+    public override void Init()
     {
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         GooglePlayGames.PlayGamesPlatform.Activate();

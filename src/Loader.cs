@@ -144,7 +144,7 @@ public class Loader : MonoBehaviour
     {
         Debug.Log("Video Result: " + result.ToString());
 
-        if (result == AdColonyService.EAdColonyResult.VIDEO_FINISHED)
+        if (result == AdColonyService.EAdColonyResult.VIDEO_PLAYED)
         {
             FlurryAnalytics.Instance().LogEvent("Event_User_Viewed_Ad_AdColony");
         }

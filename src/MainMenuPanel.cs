@@ -219,23 +219,12 @@ public class MainMenuPanel : GUIPanelBase
         facebookLoginConfirmationPanel.Deactivate();
     }
 
-    /// <summary>
-    /// A pending Facebook share is posted here, on the game-service login result; shareToFB is
-    /// cleared first so the post goes out only once.
-    /// </summary>
     void GameCenterLoginResult(SERVICE_RESULTS result, string error)
     {
         switch (result)
         {
             case SERVICE_RESULTS.SUCCESSFUL:
                 Debug.Log("login successful");
-
-                if (shareToFB)
-                {
-                    shareToFB = false;
-                    ShareInWall();
-                }
-
                 break;
 
             case SERVICE_RESULTS.CANCELLED:
@@ -254,6 +243,13 @@ public class MainMenuPanel : GUIPanelBase
         {
             case SERVICE_RESULTS.SUCCESSFUL:
                 Debug.Log("login successful");
+
+                if (shareToFB)
+                {
+                    shareToFB = false;
+                    ShareInWall();
+                }
+
                 break;
             case SERVICE_RESULTS.CANCELLED:
                 Debug.Log("login cancelled");

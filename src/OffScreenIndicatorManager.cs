@@ -9,7 +9,7 @@ public class OffScreenIndicatorManager : MonoBehaviour
 {
     public List<OffScreenIndicator> offScreenIndicatorList;
 
-    private EnemyBase[] currentWaveEnemies;
+    private List<EnemyBase> currentWaveEnemies;
     
     private List<EnemyBase> sortedEnemyList = new List<EnemyBase>();
 

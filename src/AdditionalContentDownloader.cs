@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class AditionalContentDownloader : MonoSingleton<AditionalContentDownloader>
+public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownloader>
 {
 	/// <summary>
 	/// Indexed by level number, from 5 through 14; entries 0 to 4 are never read by the download

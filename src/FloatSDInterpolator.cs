@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Eases value toward targetValue with Mathf.SmoothDamp, one step per Update (game time).
+/// </summary>
+public class FloatSDInterpolator {
+	public float value;
+	public float targetValue;
+	public float smoothTime;
+	private float velocity;
+
+	public FloatSDInterpolator(float smoothTime) {
+		this.smoothTime = smoothTime;
+	}
+
+	/// <summary>
+	/// A smooth time of 0 jumps to the target at once. (The name keeps its typo: callers use it.)
+	/// </summary>
+	public void SetTargetVale(float target, float smoothTime) {
+		targetValue = target;
+		this.smoothTime = smoothTime;
+		if (smoothTime <= 0f) {
+			value = target;
+			velocity = 0f;
+		}
+	}
+
+	public void Update() {
+		if (smoothTime <= 0f) {
+			value = targetValue;
+			return;
+		}
+		value = Mathf.SmoothDamp(value, targetValue, ref velocity, smoothTime);
+	}
+}

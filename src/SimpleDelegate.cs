@@ -1,0 +1,2 @@
+// A plain callback with no arguments (pool events, weapon fire, dialogue buttons).
+public delegate void SimpleDelegate();

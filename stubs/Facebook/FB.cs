@@ -1,0 +1,67 @@
+// Stand-in for the Facebook Unity SDK's FB class: a plain sign-in service that logs what is posted.
+using System.Collections.Generic;
+using Facebook.MiniJSON;
+using UnityEngine;
+
+public delegate void InitDelegate();
+public delegate void HideUnityDelegate(bool isUnityShown);
+public delegate void FacebookDelegate(FBResult result);
+
+public static class FB
+{
+	static HideUnityDelegate hideUnity;
+
+	public static bool IsLoggedIn { get; private set; }
+	public static string UserId { get; private set; }
+
+	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
+	{
+		Debug.Log("FB.Init");
+		hideUnity = onHideUnity;
+		if (onInitComplete != null)
+			onInitComplete();
+	}
+
+	// The login dialog hides the game while it is open; the sign-in succeeds.
+	public static void Login(string scope, FacebookDelegate callback = null)
+	{
+		Debug.Log("FB.Login: scope=" + scope);
+		if (hideUnity != null)
+			hideUnity(false);
+		IsLoggedIn = true;
+		UserId = "local-user";
+		if (hideUnity != null)
+			hideUnity(true);
+		if (callback != null)
+			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", UserId } })));
+	}
+
+	public static void PublishInstall(FacebookDelegate callback)
+	{
+		Debug.Log("FB.PublishInstall");
+		if (callback != null)
+			callback(new FBResult("true"));
+	}
+
+	// A Graph API call: logged with its form data, answered as the service would (an error when logged out).
+	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData = null)
+	{
+		string data = "";
+		if (formData != null)
+			foreach (KeyValuePair<string, string> pair in formData)
+				data += " " + pair.Key + "=" + pair.Value;
+		Debug.Log("FB.API: " + method + " " + query + data);
+		if (callback == null)
+			return;
+		if (IsLoggedIn)
+			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "success", true } })));
+		else
+			callback(new FBResult("", "not logged in"));
+	}
+
+	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture)
+	{
+		Debug.Log("FB.Feed: toId=" + toId + ", link=" + link + ", name=" + linkName + ", caption=" + linkCaption
+			+ ", description=" + linkDescription + ", picture=" + picture);
+	}
+}

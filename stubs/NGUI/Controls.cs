@@ -1,0 +1,52 @@
+// Stand-in for NGUI's controls (UIProgressBar, UISlider, UIToggle, UIButton, UIInput): their state, no drawing.
+using UnityEngine;
+
+public class UIProgressBar : MonoBehaviour {
+	public UIWidget foregroundWidget;
+	public UIWidget backgroundWidget;
+	float mValue = 1f;
+
+	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
+
+public class UISlider : UIProgressBar {
+}
+
+public class UIToggle : MonoBehaviour {
+	// Toggles sharing a non-zero group: switching one on switches the others off.
+	public int group;
+	// The receiver and method told the new state on a click (as a toggle wired in the editor).
+	public GameObject eventReceiver;
+	public string functionName;
+	bool mValue;
+
+	public bool value {
+		get { return mValue; }
+		set {
+			mValue = value;
+			if (!value || group == 0) return;
+			foreach (UIToggle other in Object.FindObjectsOfType(typeof(UIToggle)))
+				if (other != this && other.group == group) other.mValue = false;
+		}
+	}
+
+	// A tap (the host sends OnClick) flips the toggle; a grouped one only switches on.
+	void OnClick() {
+		if (!enabled) return;
+		value = group != 0 ? true : !value;
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UIButton : MonoBehaviour {
+}
+
+public class UIInput : MonoBehaviour {
+	public UILabel label;
+	public string defaultText = string.Empty;
+	string mValue = string.Empty;
+
+	// The typed text; setting it shows it on the label.
+	public string value { get { return mValue; } set { mValue = value ?? string.Empty; if (label != null) label.text = mValue; } }
+}

@@ -1,0 +1,203 @@
+// Stand-in for Unity's Physics, Ray, RaycastHit and LayerMask (UnityEngine): ray and overlap queries against
+// sphere (and vertical capsule) colliders, Rigidbody motion, and trigger enter/stay/exit messages each step.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine {
+	public struct Ray {
+		Vector3 m_Origin, m_Direction;
+		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
+		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+		public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
+	}
+
+	public struct RaycastHit {
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public struct LayerMask {
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water" };
+		public int value;
+		public static implicit operator int(LayerMask mask) { return mask.value; }
+		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
+		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
+		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
+		public static int GetMask(params string[] layerNames) {
+			int mask = 0;
+			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+			return mask;
+		}
+	}
+
+	public static class Physics {
+		public const int IgnoreRaycastLayer = 1 << 2;
+		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+		public const int AllLayers = ~0;
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+		// Trigger pairs overlapping at the last step.
+		static HashSet<Pair> touching = new HashSet<Pair>();
+
+		static List<Collider> Colliders(int layerMask) {
+			List<Collider> r = new List<Collider>();
+			foreach (GameObject go in EngineHost.SceneObjects) {
+				if (!go.activeInHierarchy || ((1 << go.layer) & layerMask) == 0) continue;
+				foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) r.Add(c);
+			}
+			return r;
+		}
+
+		// Where a ray (unit direction) first enters the collider; a ray starting inside does not hit it.
+		internal static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t, out Vector3 normal) {
+			Vector3 center = c.WorldCenter;
+			float r = c.WorldRadius, h = c.WorldSegment;
+			t = float.MaxValue;
+			normal = Vector3.zero;
+			if (SegmentDistance(o, center, h) < r) return false;
+			if (h > 0f) {
+				// The side of the vertical cylinder, then the end spheres.
+				float dx = o.x - center.x, dz = o.z - center.z;
+				float a = d.x * d.x + d.z * d.z, b = dx * d.x + dz * d.z, cc = dx * dx + dz * dz - r * r;
+				if (a > 1e-8f && b * b - a * cc >= 0f) {
+					float s = (-b - Mathf.Sqrt(b * b - a * cc)) / a;
+					float y = o.y + d.y * s;
+					if (s >= 0f && y >= center.y - h && y <= center.y + h) {
+						t = s;
+						normal = new Vector3(dx + d.x * s, 0f, dz + d.z * s).normalized;
+					}
+				}
+			}
+			for (int end = -1; end <= 1; end += 2) {
+				Vector3 sc = center + new Vector3(0f, end * h, 0f);
+				float s;
+				if (SphereHit(o, d, sc, r, out s) && s < t) { t = s; normal = (o + d * s - sc).normalized; }
+				if (h == 0f) break;
+			}
+			return t != float.MaxValue;
+		}
+
+		static bool SphereHit(Vector3 o, Vector3 d, Vector3 center, float r, out float t) {
+			Vector3 m = o - center;
+			float b = Vector3.Dot(m, d), c = m.sqrMagnitude - r * r, disc = b * b - c;
+			t = -b - Mathf.Sqrt(Mathf.Max(0f, disc));
+			return disc >= 0f && t >= 0f;
+		}
+
+		// Distance from a point to a vertical segment of half-length h around center.
+		static float SegmentDistance(Vector3 p, Vector3 center, float h) {
+			float dy = Mathf.Max(0f, Mathf.Abs(p.y - center.y) - h);
+			float dx = p.x - center.x, dz = p.z - center.z;
+			return Mathf.Sqrt(dx * dx + dy * dy + dz * dz);
+		}
+
+		static bool Overlap(Collider a, Collider b) {
+			Vector3 ca = a.WorldCenter, cb = b.WorldCenter;
+			float dy = Mathf.Max(0f, Mathf.Abs(ca.y - cb.y) - a.WorldSegment - b.WorldSegment);
+			float dx = ca.x - cb.x, dz = ca.z - cb.z, r = a.WorldRadius + b.WorldRadius;
+			return dx * dx + dy * dy + dz * dz < r * r;
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			List<RaycastHit> hits = new List<RaycastHit>();
+			Vector3 d = direction.normalized;
+			if (d == Vector3.zero) return hits.ToArray();
+			foreach (Collider c in Colliders(layerMask)) {
+				float t;
+				Vector3 n;
+				if (Intersect(c, origin, d, out t, out n) && t <= distance)
+					hits.Add(new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c });
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			return RaycastAll(ray.origin, ray.direction, distance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			RaycastHit[] hits = RaycastAll(origin, direction, distance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+			return hits.Length > 0;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, distance, layerMask);
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
+		}
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+			return Raycast(ray.origin, ray.direction, distance, layerMask);
+		}
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
+			return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
+		}
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
+			return Raycast(start, end - start, (end - start).magnitude, layerMask);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) {
+			List<Collider> r = new List<Collider>();
+			foreach (Collider c in Colliders(layerMask))
+				if (SegmentDistance(position, c.WorldCenter, c.WorldSegment) < radius + c.WorldRadius) r.Add(c);
+			return r.ToArray();
+		}
+
+		// One physics step, run by the frame loop after Update and coroutines: moves the rigidbodies, then sends
+		// the trigger messages. As in Unity, a pair reports only when one side is a trigger and one side has a
+		// Rigidbody or is a CharacterController; a collider does not touch its own object's or parents' colliders.
+		// Rigidbodies come to rest on the ground plane y = 0.
+		internal static void InternalStep(float deltaTime) {
+			if (deltaTime <= 0f) return; // paused (timeScale 0): physics does not step
+			foreach (GameObject go in EngineHost.SceneObjects)
+				if (go.activeInHierarchy)
+					foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(deltaTime);
+
+			List<Collider> all = Colliders(AllLayers);
+			HashSet<Pair> now = new HashSet<Pair>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++) {
+					Collider a = all[i], b = all[j];
+					if (!(a.isTrigger || b.isTrigger) || !Overlap(a, b)) continue;
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
+					if (ra != null && ra == rb) continue;
+					if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
+					now.Add(new Pair(a, b));
+				}
+			foreach (Pair p in now) Send(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+			// A pair whose collider was destroyed, disabled or deactivated is dropped without a message, as in Unity 4.
+			foreach (Pair p in touching) if (!now.Contains(p) && p.a.Live && p.b.Live) Send(p, "OnTriggerExit");
+			touching = now;
+		}
+
+		static void Send(Pair p, string message) {
+			Deliver(p.a, p.b, message);
+			if (p.a.Live && p.b.Live) Deliver(p.b, p.a, message);
+		}
+		// To the collider's object, and to its Rigidbody's object when that is another one.
+		static void Deliver(Collider to, Collider other, string message) {
+			GameObject go = to.gameObject;
+			Rigidbody rb = to.attachedRigidbody;
+			go.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			if (rb != null && rb.gameObject != go && rb.gameObject.activeInHierarchy) rb.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+		}
+
+		// An unordered pair of colliders, compared by reference.
+		struct Pair : System.IEquatable<Pair> {
+			public readonly Collider a, b;
+			public Pair(Collider a, Collider b) { this.a = a; this.b = b; }
+			public bool Equals(Pair o) {
+				return (ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b)) || (ReferenceEquals(a, o.b) && ReferenceEquals(b, o.a));
+			}
+			public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
+			public override int GetHashCode() { return RuntimeHelpers.GetHashCode(a) ^ RuntimeHelpers.GetHashCode(b); }
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class UserDataManagerTests : IDisposable
+{
+	readonly string prefsPath = Path.GetTempFileName();
+
+	public UserDataManagerTests()
+	{
+		EngineHost.Reset();
+		EngineHost.PrefsPath = prefsPath;
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		File.Delete(prefsPath);
+	}
+
+	[Fact]
+	public void KeepsTheBestOfEachFieldAndLoadsItBackFromTheSavedPrefs()
+	{
+		UserDataManager.Instance.SetLevelProgress(1, 2, 40.5f, 900);
+		UserDataManager.Instance.SetLevelProgress(1, 3, 52f, 700);
+		PlayerPrefs.Save();
+
+		EngineHost.Reset();
+		EngineHost.PrefsPath = prefsPath;
+		LevelProgress level = UserDataManager.Instance.gameProgress.levelProgress[1];
+
+		Assert.Equal(3, level.starsCollected);
+		Assert.Equal(40.5f, level.bestTime);
+		Assert.Equal(900, level.highScore);
+	}
+}
