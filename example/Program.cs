@@ -6,7 +6,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-static class Program {
+public static class Program {
 	// Every scene the game loads by name: a scene is one line here.
 	static readonly (string name, Action build)[] scenes = {
 		("Main Menu", MainMenu.Build),
@@ -16,11 +16,16 @@ static class Program {
 	static readonly (string path, Func<GameObject> build)[] prefabs = {
 	};
 
-	static void Main(string[] args) {
+	// Registers every scene and prefab with the engine (the tests call this too).
+	public static void Register() {
 		foreach (var s in scenes)
 			EngineHost.RegisterScene(s.name, s.build);
 		foreach (var p in prefabs)
 			EngineHost.RegisterPrefab(p.path, p.build);
+	}
+
+	static void Main(string[] args) {
+		Register();
 		EngineHost.LoadScene(args.Length > 0 ? string.Join(" ", args) : "Main Menu");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {

@@ -1,26 +1,10 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class UserDataManagerTests : IDisposable
+public class UserDataManagerTests : TestKit
 {
-	readonly string prefsPath = Path.GetTempFileName();
-
-	public UserDataManagerTests()
-	{
-		EngineHost.Reset();
-		EngineHost.PrefsPath = prefsPath;
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		File.Delete(prefsPath);
-	}
-
 	[Fact]
 	public void KeepsTheBestOfEachFieldAndLoadsItBackFromTheSavedPrefs()
 	{
@@ -28,8 +12,7 @@ public class UserDataManagerTests : IDisposable
 		UserDataManager.Instance.SetLevelProgress(1, 3, 52f, 700);
 		PlayerPrefs.Save();
 
-		EngineHost.Reset();
-		EngineHost.PrefsPath = prefsPath;
+		Reset();
 		LevelProgress level = UserDataManager.Instance.gameProgress.levelProgress[1];
 
 		Assert.Equal(3, level.starsCollected);
