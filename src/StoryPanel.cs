@@ -53,11 +53,12 @@ public class StoryPanel : GUIPanelBase
 //-------------------------------------------------------------------------------
 	public IEnumerator ChangeScene()
 	{
-		Deactivate();
-        // The fade and the wait both last 2 seconds, so the audio reaches silence just as the
+        // The fade and the wait both last 2 seconds, so the music reaches silence just as the
         // level loads.
-        StartCoroutine(FadeAudioOutCoroutine(2));
+        AudioManager.FadeOutMusic(2);
 		yield return new WaitForSeconds(2);
+		// Hidden only now: hiding the panel stops its coroutines.
+		Deactivate();
 		
 		// Tells the Loader scene which scene to load next.
 		PlayerPrefs.SetString("LevelToLoad","Main Menu");
@@ -66,19 +67,4 @@ public class StoryPanel : GUIPanelBase
 		Debug.Log("Skip");
 
 	}
-    //-------------------------------------------------------------------------------
-    IEnumerator FadeAudioOutCoroutine(float duration) {
-
-        float startVolume = PlayerPrefs.GetFloat("MusicVolume", 0.75f);        
-        float t = 0;      
-
-        while(t < duration) {
-
-			// This changes the global AudioListener volume, not the music volume, and it is not
-			// restored here.
-			AudioListener.volume = Mathf.Lerp(startVolume,0, t/duration);
-            yield return null;
-            t += Time.deltaTime;
-        }
-    }	
 }
