@@ -165,7 +165,7 @@ public class GUIManager : MonoSingleton<GUIManager> {
 
 	public void HideCredits() {
 		if (!buttonLock) {
-			buttonLock = false;
+			buttonLock = true;
 			currentMenu = EMenu.OPTIONS;
 			settingsPanel.Activate (0.0f);
 			GUIManager.Instance.creditsPanel.Close ();

@@ -12,7 +12,16 @@ public abstract class TestKit : IDisposable
 	protected TestKit()
 	{
 		Reset();
+		SignOut();
 		Console.SetOut(log);
+	}
+
+	// The sign-in stand-ins keep their session across a restart, as a device does: each test starts signed out.
+	static void SignOut()
+	{
+		typeof(FB).GetProperty("IsLoggedIn").SetValue(null, false);
+		TwitterSNS.Instance().Logout();
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 	}
 
 	public void Dispose()

@@ -46,7 +46,7 @@ static class MainMenu {
 		Buttons(settings, settings, "StoryButton:ViewStoryAgain", "ResetButton:ShowConfirmationDialogue",
 			"LeaderboardButton:ShowLeaderboard", "AchievementsButton:ShowAchievements", "CleanCacheButton:CleanDownloadCache");
 		ResetConfirmationPanel reset = Fill(Make("ResetConfirmation", settings.gameObject, typeof(UIPanel), typeof(ResetConfirmationPanel)).GetComponent<ResetConfirmationPanel>());
-		Buttons(reset.resetConfirmationPanel, settings, "ResetYesButton:ResetProgress", "ResetNoButton:CancelResetProgress");
+		Wire(Buttons(reset.resetConfirmationPanel, settings, "ResetNoButton:CancelResetProgress", "ResetYesButton:ResetProgress"), settings, "HideConfirmationDialogue");
 		settings.resetConfirmationPanel = reset.GetComponent<UIPanel>();
 		reset.gameObject.SetActive(false);
 		Fill(settings);
@@ -54,6 +54,10 @@ static class MainMenu {
 			(settings.godModeToggle, "SetGodMode"), (settings.overrideLocksToggle, "SetOverrideLocksMode") }) {
 			toggle.eventReceiver = settings.gameObject;
 			toggle.functionName = method;
+		}
+		foreach (var (slider, method) in new[] { (settings.musicVolume, "SetMusicVolume"), (settings.sfxMolume, "SetSFXVolume") }) {
+			slider.eventReceiver = settings.gameObject;
+			slider.functionName = method;
 		}
 
 		WEBViewPanel web = gui.webViewPanel = Panel<WEBViewPanel>(root, false);

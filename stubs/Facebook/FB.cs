@@ -1,4 +1,5 @@
 // Stand-in for the Facebook Unity SDK's FB class: a plain sign-in service that logs what is posted.
+using System.Collections;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
 using UnityEngine;
@@ -10,6 +11,9 @@ public delegate void FacebookDelegate(FBResult result);
 public static class FB
 {
 	static HideUnityDelegate hideUnity;
+	// The login dialog answers on the next frame, as the SDK's does; this kept object waits for it.
+	static LoginDialog dialog;
+	class LoginDialog : MonoBehaviour { }
 
 	public static bool IsLoggedIn { get; private set; }
 	public static string UserId { get; private set; }
@@ -28,6 +32,17 @@ public static class FB
 		Debug.Log("FB.Login: scope=" + scope);
 		if (hideUnity != null)
 			hideUnity(false);
+		if (dialog == null)
+		{
+			dialog = new GameObject("FB Login Dialog").AddComponent<LoginDialog>();
+			Object.DontDestroyOnLoad(dialog.gameObject);
+		}
+		dialog.StartCoroutine(Answer(callback));
+	}
+
+	static IEnumerator Answer(FacebookDelegate callback)
+	{
+		yield return null;
 		IsLoggedIn = true;
 		UserId = "local-user";
 		if (hideUnity != null)

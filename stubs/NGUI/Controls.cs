@@ -10,6 +10,17 @@ public class UIProgressBar : MonoBehaviour {
 }
 
 public class UISlider : UIProgressBar {
+	// The receiver and method told the new value when the thumb moves (as a slider wired in the editor).
+	public GameObject eventReceiver;
+	public string functionName;
+
+	// A tap (the host sends OnClick) moves the thumb down NGUI's key step of an eighth, from empty back to full.
+	void OnClick() {
+		if (!enabled) return;
+		value = value <= 0f ? 1f : value - 0.125f;
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIToggle : MonoBehaviour {
