@@ -14,12 +14,16 @@ public static class Program {
 
 	// Every prefab the game loads with Resources.Load: one line each ("Prefabs/...", builder).
 	static readonly (string path, Func<GameObject> build)[] prefabs = {
+		("Prefabs/Player/Hero", Prefabs.Hero),
+		("Prefabs/GUI/HealthBar", Prefabs.HealthBar),
 	};
 
 	// Registers every scene and prefab with the engine (the tests call this too).
 	public static void Register() {
 		foreach (var s in scenes)
 			EngineHost.RegisterScene(s.name, s.build);
+		for (int i = 0; i <= 14; i++)
+			EngineHost.RegisterScene("Game " + i.ToString("D2"), Level.Build);
 		foreach (var p in prefabs)
 			EngineHost.RegisterPrefab(p.path, p.build);
 	}
