@@ -239,6 +239,7 @@ public class GameManager : MonoSingleton<GameManager>
 
 	public void BeginLevel()
 	{
+		SetMissionAndLevelNumber();
 		FlurryAnalytics.Instance().LogEvent(string.Format("Event_User_Started_Level{0}", currentLevelNumber));
 
 		Debug.Log(Application.loadedLevelName);

@@ -108,9 +108,12 @@ static class Level {
 		for (int i = 1; i <= 3; i++)
 			tutorial.screenList.Add(Add<UITexture>("TutorialScreen" + i, tutorial.gameObject));
 		tutorial.buttonLabel = Add<UILabel>("Label", Buttons(tutorial, tutorial, "SkipButton:SkipTutorial", "TutorialContinueButton:ContinueTutorial"));
+		tutorial.buttonLabel.text = Language.Get("TUTORIAL_NEXT");
 		Fill(overlay);
 		overlay.missionTimer.gameObject.SetActive(false);
 		overlay.enemyKillCount.gameObject.SetActive(false);
+		overlay.bulletCounter.reloadingLabel.gameObject.SetActive(false);
+		overlay.bulletCounter.reloadingProgressBar.gameObject.SetActive(false);
 		OffScreenIndicatorManager indicators = Add<OffScreenIndicatorManager>("OffScreenIndicators", overlay.gameObject);
 		indicators.offScreenIndicatorList = new List<OffScreenIndicator>();
 		for (int i = 1; i <= 3; i++)
