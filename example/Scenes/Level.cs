@@ -13,8 +13,8 @@ using static SceneKit;
 static class Level {
 	// Level data: level n has 2 + n / 5 waves; wave w brings 1 + n / 4 + w grunts and, from level 4,
 	// w riflemen, with a substance pack (first wave), a health pack (second), a power-up (second,
-	// from level 2) and a weapon (last, from level 3). Game 05 is timed: its waves must be cleared
-	// within 2 : 05 : 00, or the level is lost; Game 08 is won at 12 kills.
+	// from level 2) and a weapon (last, from level 3), w counted from 0. Game 05 is timed: its waves
+	// must be cleared within 2 : 05 : 00 of its start, or it is lost; Game 08 is won at 12 kills.
 	const int TimedLevel = 5, TimedSeconds = 125, KillsLevel = 8, TargetKills = 12;
 
 	public static void Build() {
