@@ -98,6 +98,12 @@ public static class Program {
 			Console.WriteLine("panel " + p.name);
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			Console.WriteLine("label " + l.name + ": " + l.text);
+		foreach (UIProgressBar b in UnityEngine.Object.FindObjectsOfType<UIProgressBar>())
+			Console.WriteLine("bar " + b.name + ": " + b.value.ToString("0.00", CultureInfo.InvariantCulture) + " " + b.foregroundWidget?.color);
+		foreach (PowerUpHUD p in UnityEngine.Object.FindObjectsOfType<PowerUpHUD>())
+			Console.WriteLine("power-up " + p.name + ": " + p.foreground.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+		foreach (OffScreenIndicator i in UnityEngine.Object.FindObjectsOfType<OffScreenIndicator>())
+			Console.WriteLine("arrow " + i.name + ": " + i.GetComponent<UISprite>().color + " at " + i.transform.localPosition);
 	}
 
 	static void Prefs() {

@@ -156,7 +156,7 @@ public class GameManager : MonoSingleton<GameManager>
 		animationOptions.Clear();
 		// Packs two tweened values into one Vector3: x is the time scale, y is the player's power
 		// multiplier. z is unused.
-		animationOptions.Add("from", new Vector3(Time.timeScale, player.substanceMultiplier, 0f));
+		animationOptions.Add("from", new Vector3(Time.timeScale, player.weaponDamageMultiplier, 0f));
 		// Over 3 seconds time slows to half speed while every player multiplier rises to 2.
 		animationOptions.Add("to", new Vector3(0.5f, 2.0f, 0f));
 		animationOptions.Add("time", 3.0f);

@@ -96,6 +96,7 @@ static class Level {
 		overlay.rightAnalogStick = Stick("RightAnalogStick", overlay, 80);
 		overlay.lifeProgressBar = Prefabs.Bar(Add<UIProgressBar>("LifeProgressBar", overlay.gameObject));
 		overlay.substanceProgressBar = Prefabs.Bar(Add<UIProgressBar>("SubstanceProgressBar", overlay.gameObject));
+		overlay.substanceProgressBar.value = 0f;
 		overlay.comboProgress = Prefabs.Bar(Add<UIProgressBar>("ComboProgress", overlay.gameObject));
 		overlay.comboNumber = Make("ComboNumber", overlay.gameObject, typeof(UILabel), typeof(ComboMultiplierNumber)).GetComponent<UILabel>();
 		GameObject swap = Buttons(overlay, hud, "SwapWeaponButton:SendSwapWeaponsMessage");
