@@ -1,5 +1,5 @@
 // Example host: what a button's NGUI message wiring does in the editor's scene: a click on this
-// object sends functionName to target.
+// object sends functionName to target; as NGUI's, it takes no click while its collider is off.
 using UnityEngine;
 
 public class ButtonMessage : MonoBehaviour {
@@ -7,6 +7,8 @@ public class ButtonMessage : MonoBehaviour {
 	public string functionName;
 
 	void OnClick() {
+		if (collider != null && !collider.enabled)
+			return;
 		target.SendMessage(functionName);
 	}
 }

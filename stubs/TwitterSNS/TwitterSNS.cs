@@ -1,5 +1,8 @@
 // Stand-in for the NeatPlug TwitterSNS plugin's TwitterSNS class: a plain sign-in service. Login succeeds;
-// each post is logged and answered through TwitterSNSAgent's events (a failure when logged out).
+// login and each post are logged and answered through TwitterSNSAgent's events (a failure when logged
+// out) on the next frame, as the plugin answers from its native side.
+using System;
+using System.Collections;
 using UnityEngine;
 
 public class TwitterSNS
@@ -7,6 +10,9 @@ public class TwitterSNS
 	static TwitterSNS instance;
 
 	bool loggedIn;
+	// A kept object that runs the answers on the next frame.
+	static Answerer answerer;
+	class Answerer : MonoBehaviour { }
 
 	public static TwitterSNS Instance()
 	{
@@ -23,8 +29,7 @@ public class TwitterSNS
 	public void Login()
 	{
 		Debug.Log("TwitterSNS.Login");
-		loggedIn = true;
-		TwitterSNSAgent.UserLoggedIn();
+		Later(() => { loggedIn = true; TwitterSNSAgent.UserLoggedIn(); });
 	}
 
 	public void Logout()
@@ -37,38 +42,47 @@ public class TwitterSNS
 	public void PostMessage(string message, string link = null)
 	{
 		Debug.Log("TwitterSNS.PostMessage: " + message + (link != null ? " " + link : ""));
-		if (loggedIn)
-			TwitterSNSAgent.MessagePosted();
-		else
-			TwitterSNSAgent.FailedToPostMessage("user not logged in");
+		Later(() => { if (loggedIn) TwitterSNSAgent.MessagePosted(); else TwitterSNSAgent.FailedToPostMessage("user not logged in"); });
 	}
 
 	public void PostScreenShot(string description)
 	{
 		Debug.Log("TwitterSNS.PostScreenShot: " + description);
-		if (loggedIn)
-			TwitterSNSAgent.ScreenShotPosted();
-		else
-			TwitterSNSAgent.FailedToPostScreenShot("user not logged in");
+		Later(() => { if (loggedIn) TwitterSNSAgent.ScreenShotPosted(); else TwitterSNSAgent.FailedToPostScreenShot("user not logged in"); });
 	}
 
 	public void PostImage(byte[] image, string description)
 	{
 		Debug.Log("TwitterSNS.PostImage: " + (image == null ? 0 : image.Length) + " bytes, " + description);
-		if (!loggedIn)
-			TwitterSNSAgent.FailedToPostImage("user not logged in");
-		else if (image == null || image.Length == 0)
-			TwitterSNSAgent.FailedToPostImage("no image data");
-		else
-			TwitterSNSAgent.ImagePosted();
+		Later(() => {
+			if (!loggedIn)
+				TwitterSNSAgent.FailedToPostImage("user not logged in");
+			else if (image == null || image.Length == 0)
+				TwitterSNSAgent.FailedToPostImage("no image data");
+			else
+				TwitterSNSAgent.ImagePosted();
+		});
 	}
 
 	public void FollowUser(string userScreenName)
 	{
 		Debug.Log("TwitterSNS.FollowUser: " + userScreenName);
-		if (loggedIn)
-			TwitterSNSAgent.UserFollowed(userScreenName);
-		else
-			TwitterSNSAgent.FailedToFollowUser(userScreenName, "user not logged in");
+		Later(() => { if (loggedIn) TwitterSNSAgent.UserFollowed(userScreenName); else TwitterSNSAgent.FailedToFollowUser(userScreenName, "user not logged in"); });
+	}
+
+	static void Later(Action answer)
+	{
+		if (answerer == null)
+		{
+			answerer = new GameObject("TwitterSNS Answers").AddComponent<Answerer>();
+			UnityEngine.Object.DontDestroyOnLoad(answerer.gameObject);
+		}
+		answerer.StartCoroutine(Answer(answer));
+	}
+
+	static IEnumerator Answer(Action answer)
+	{
+		yield return null;
+		answer();
 	}
 }
