@@ -29,6 +29,7 @@ public abstract class TestKit : IDisposable
 		EngineHost.Reset();
 		MessengerInternal.eventTable.Clear();
 		EngineHost.PrefsPath = prefsPath;
+		EngineHost.WebRoot = new Uri(Path.GetTempPath()).AbsoluteUri; // the web: files here, never the internet
 		Program.Register();
 	}
 

@@ -30,14 +30,7 @@ static class MainMenu {
 		main.freeMainScreenTexture = new Texture2D(1, 1);
 		main.fullMainScreenTexture = new Texture2D(1, 1);
 
-		MissionSelectPanel missions = Selector(Panel<MissionSelectPanel>(root, false), 3, MissionButton);
-		missions.textureList = new List<Texture> { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-		Buttons(missions, gui, "BackButton:ShowMainMenu");
-		gui.missionSelectPanel = missions;
-
-		LevelSelectPanel levels = Selector(Panel<LevelSelectPanel>(root, false), 5, LevelButton);
-		Buttons(levels, gui, "BackButton:ShowMissionSelect");
-		gui.levelSelectPanel = levels;
+		MissionRooms.Build(root, gui);
 
 		SettingsPanel settings = gui.settingsPanel = Panel<SettingsPanel>(root, false);
 		settings.languageButton = Buttons(settings, settings, "LanguageButton:SwitchLangage");
@@ -73,22 +66,5 @@ static class MainMenu {
 			Fill(c);
 		foreach (AlertPanel alert in new[] { gui.alertPanel, settings.gameServicesAlertPanel, settings.facebookLogoutPanel, settings.gameServiceLogoutPanel })
 			Buttons(alert, alert, "OkButton:Close");
-	}
-
-	// A paged picker with count buttons on one page, built from its button prefab.
-	static T Selector<T>(T panel, int count, System.Func<GameObject> button) where T : LevelSelectorPanelBase {
-		panel.scrollViewPanel = Make("ScrollView", panel.gameObject, typeof(UIPanel), typeof(UICenterOnChild)).GetComponent<UIPanel>();
-		panel.levelButtonPrefab = EngineHost.BuildPrefab(button);
-		panel.pageDotPrefab = EngineHost.BuildPrefab(() => Make("PageDot", null, typeof(UISprite), typeof(UIToggle)));
-		panel.maxButtons = panel.maxButtonsPerLine = count;
-		return Fill(panel);
-	}
-
-	static GameObject MissionButton() {
-		return Fill(Add<MissionButton>("MissionButton", null)).gameObject;
-	}
-
-	static GameObject LevelButton() {
-		return Fill(Add<LevelButton>("LevelButton", null)).gameObject;
 	}
 }

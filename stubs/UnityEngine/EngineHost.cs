@@ -49,6 +49,10 @@ namespace UnityEngine {
 
 		internal static IEnumerable<GameObject> SceneObjects { get { return scene.FindAll(g => !g.destroyed); } }
 
+		// The web as this machine gives it: when set (a file:// folder or a loopback URL, ending in /), a request for
+		// http(s)://HOST/PATH goes to WebRoot + HOST/PATH. From the GAME_WEB_ROOT variable when not set; null: the internet.
+		public static string WebRoot = Environment.GetEnvironmentVariable("GAME_WEB_ROOT");
+
 		public static void PressKey(KeyCode key) { Input.QueueKey(key, 0f); }
 		public static void HoldKey(KeyCode key, float seconds) { Input.QueueKey(key, seconds); }
 		public static void Touch(int fingerId, float x, float y, TouchPhase phase) { Input.QueueTouch(fingerId, new Vector2(x, y), phase); }

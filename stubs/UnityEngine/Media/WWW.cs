@@ -1,6 +1,7 @@
 // Stand-in for Unity's WWW, Caching and AssetBundle (UnityEngine): a real HttpClient request in the background
-// (15 s timeout) that coroutines wait on through isDone; a download cache in a folder under the temp dir; bundles
-// are kept as their downloaded bytes (their contents cannot be read outside Unity).
+// (15 s timeout; to EngineHost.WebRoot when the host sets one) that coroutines wait on through isDone; a download
+// cache in a folder under the temp dir; bundles are kept as their downloaded bytes (their contents cannot be read
+// outside Unity).
 using System;
 using System.Collections;
 using System.IO;
@@ -44,6 +45,7 @@ namespace UnityEngine {
 					return;
 				}
 				Uri uri = new Uri(m_Url);
+				if (!uri.IsFile && !string.IsNullOrEmpty(EngineHost.WebRoot)) uri = new Uri(new Uri(EngineHost.WebRoot), uri.Host + uri.AbsolutePath);
 				if (uri.IsFile) {
 					m_Bytes = File.ReadAllBytes(uri.LocalPath);
 				} else {
