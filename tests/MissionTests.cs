@@ -41,7 +41,9 @@ public class MissionTests : TestKit
 
 		Click("00");
 		Assert.Equal("Game 00", PlayerPrefs.GetString("LevelToLoad"));
-		Assert.Contains("Level 'Loader' couldn't be loaded", Log);
+		Assert.Equal("Loader", Application.loadedLevelName);
+		EngineHost.Run(10f);
+		Assert.Equal("Game 00", Application.loadedLevelName);
 	}
 
 	// One page for each maxButtonsPerLine * maxLine buttons (at least one, none left empty); dots only for pages.
@@ -89,9 +91,14 @@ public class MissionTests : TestKit
 		LevelButton button = GameObject.Find(room.ToString("00")).GetComponent<LevelButton>();
 		Assert.Equal(progress, button.downloadProgressBar.value);
 
-		Click(button.name);
+		AlertPanel alertPanel = Gui.alertPanel;
+		UILabel warning = Rooms.freeVersionWarningLabel;
+		button.SendMessage("OnClick");
+		EngineHost.Run(0.3f);
+		Assert.True(warning.alpha > 0f);
+		EngineHost.Run(0.3f);
 		Assert.Equal(loads, PlayerPrefs.HasKey("LevelToLoad") ? PlayerPrefs.GetString("LevelToLoad") : null);
-		Assert.Equal(alert, Gui.alertPanel.gameObject.activeSelf);
-		Assert.True(Rooms.freeVersionWarningLabel.alpha > 0f);
+		Assert.Equal(loads != null ? "Loader" : "Main Menu", Application.loadedLevelName);
+		Assert.Equal(alert, alertPanel != null && alertPanel.gameObject.activeSelf);
 	}
 }
