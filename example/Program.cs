@@ -10,6 +10,8 @@ public static class Program {
 	// Every scene the game loads by name: a scene is one line here.
 	static readonly (string name, Action build)[] scenes = {
 		("Main Menu", MainMenu.Build),
+		("Twitter Test", Twitter.Build),
+		("Scripts Test", Scripts.Build),
 	};
 
 	// Every prefab the game loads with Resources.Load: one line each ("Prefabs/...", builder).

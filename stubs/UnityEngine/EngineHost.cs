@@ -52,7 +52,7 @@ namespace UnityEngine {
 		public static void PressKey(KeyCode key) { Input.QueueKey(key, 0f); }
 		public static void HoldKey(KeyCode key, float seconds) { Input.QueueKey(key, seconds); }
 		public static void Touch(int fingerId, float x, float y, TouchPhase phase) { Input.QueueTouch(fingerId, new Vector2(x, y), phase); }
-		public static void ClickGUI(string text) { GUI.clickedText = text; }
+		public static void ClickGUI(string text) { GUI.clickedText = text.Replace('\n', ' '); }
 
 		public static void Run(float seconds) {
 			double end = realtime + seconds - 1e-6;

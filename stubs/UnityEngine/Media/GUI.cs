@@ -1,5 +1,5 @@
 // Stand-in for Unity's immediate-mode GUI and Gizmos (UnityEngine): nothing is drawn; GUI.Button is true when the
-// host has clicked the button with that text (EngineHost.ClickGUI), and Gizmos do nothing.
+// host has clicked the button with that text (EngineHost.ClickGUI; a line break typed as a space), and Gizmos do nothing.
 namespace UnityEngine {
 	public class GUI {
 		// The text of the button the host clicked for this frame; cleared once a button takes the click.
@@ -9,7 +9,7 @@ namespace UnityEngine {
 		public static int depth;
 
 		public static bool Button(Rect position, string text) {
-			if (!enabled || clickedText == null || clickedText != text) return false;
+			if (!enabled || clickedText == null || clickedText != text.Replace('\n', ' ')) return false;
 			clickedText = null;
 			return true;
 		}

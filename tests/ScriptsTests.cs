@@ -1,0 +1,68 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ScriptsTests : TestKit
+{
+	void ClickGUI(string text)
+	{
+		EngineHost.ClickGUI(text);
+		EngineHost.Step();
+	}
+
+	[Fact]
+	public void EachTwitterTestButtonCallsTwitterSNSAndTheListenerLogsTheAnswer()
+	{
+		Load("Twitter Test");
+		ClickGUI("Login");
+		ClickGUI("Post Message (Without Link)");
+		ClickGUI("Post Message (With Link)");
+		ClickGUI("Post ScreenShot");
+		ClickGUI("Follow User");
+		ClickGUI("Logout");
+		ClickGUI("Is User Logged In?");
+		ClickGUI("Post Message (Without Link)");
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Step();
+
+		// The listener's lines, the answer to "Is User Logged In?" and the quit; not the stand-in's own lines.
+		string[] lines = Log.Replace("TwitterSNSListener - ", "").Split('\n').Where(l => l.Contains("Fired.") || l.Contains("IsUserLoggedIn") || l.StartsWith("Application")).ToArray();
+		Assert.Equal(new[] { "OnUserLoggedIn() Fired.", "OnMessagePosted() Fired.", "OnMessagePosted() Fired.", "OnScreenShotPosted() Fired.",
+			"OnUserFollowed() Fired. userScreenName: neatplug", "OnUserLoggedOut() Fired.", "TwitterSNS.Instance().IsUserLoggedIn(): False",
+			"OnFailedToPostMessage() Fired. Error: user not logged in", "Application.Quit" }, lines);
+	}
+
+	[Fact]
+	public void PatrolZoneOrdersItsWaypointsByNameAsText()
+	{
+		Load("Scripts Test");
+
+		Assert.Equal(new[] { "Waypoint 1", "Waypoint 10", "Waypoint 2" }, Object.FindObjectOfType<PatrolZone>().waypoints.Select(w => w.name));
+	}
+
+	[Fact]
+	public void TheScriptsSceneSetsTheFrameRateShowsTheConsoleRemovesTheEndedSoundAndKeepsItsObject()
+	{
+		Load("Scripts Test");
+		EngineHost.Run(1.9f);
+		Assert.NotNull(GameObject.Find("SFX Placeholder"));
+		EngineHost.Run(0.2f);
+
+		Assert.Null(GameObject.Find("SFX Placeholder"));
+		Assert.Equal(60, Application.targetFrameRate);
+		Assert.True(DebugConsole.isVisible);
+		Load("Main Menu");
+		Assert.NotNull(GameObject.Find("Kept"));
+	}
+
+	[Fact]
+	public void EachSongSegmentStartsAfterTwiceTheBeatsOfThoseBefore()
+	{
+		InteractiveSong song = ScriptableObject.CreateInstance<InteractiveSong>();
+		foreach (int beats in new[] { 32, 16, 8 })
+			song.segments.Add(new InteractiveSong.Segment { beatLength = beats });
+		song.Init();
+
+		Assert.Equal(new[] { 0, 64, 96 }, song.segments.Select(s => s.startBeat));
+	}
+}
