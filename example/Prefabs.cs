@@ -28,8 +28,11 @@ static class Prefabs {
 		hero.defaultWeapon = Weapon("Glock18", "WEAPONS_GLOCK_18", EWeaponType.Pistol, 17, 0, true, 4f, 12f, 10, "SFX_Pistol");
 		hero.baseSpeed = 6f;
 		hero.sphere = Make("Sphere", go).transform;
+		go.GetComponent<HeroEffects>().speedTrailEffect = Make("SpeedTrail", go, typeof(TrailRenderer), typeof(TrailRendererController));
 		hero.heroEffects = Fill(go.GetComponent<HeroEffects>());
+		// The glow only bursts when emitted.
 		go.GetComponent<GlowWithParticles>().particles = Add<ParticleSystem>("Glow", go);
+		go.GetComponent<GlowWithParticles>().particles.enableEmission = false;
 		ComboMultiplier combo = go.GetComponent<ComboMultiplier>();
 		combo.minMultiplier = combo.multiplierIncrease = 1f;
 		combo.maxMultiplier = 5f;

@@ -12,6 +12,10 @@ static class LoaderScene {
 		Loader loader = Add<Loader>("Loader", root);
 		loader.loadingPanel = Make("LoadingPanel", root, typeof(UIPanel), typeof(GUIPanelBase)).GetComponent<GUIPanelBase>();
 		loader.progressBar = Add<UIProgressBar>("ProgressBar", loader.loadingPanel.gameObject);
+		// The spinning buffer icon: an eighth of a turn each eighth of a second.
+		BufferIconRotation icon = Make("BufferIcon", loader.loadingPanel.gameObject, typeof(UISprite), typeof(BufferIconRotation)).GetComponent<BufferIconRotation>();
+		icon.angleDelta = -45f;
+		icon.timeStep = 0.125f;
 		loader.confirmationDialoguePanel = Fill(Panel<ConfirmationDialoguePanel>(root, false));
 		Buttons(loader.confirmationDialoguePanel, loader.confirmationDialoguePanel, "AcceptButton:Accept", "RejectButton:Reject");
 	}
