@@ -65,4 +65,41 @@ public class ScriptsTests : TestKit
 
 		Assert.Equal(new[] { 0, 64, 96 }, song.segments.Select(s => s.startBeat));
 	}
+
+	// Eight frames of 3/32 s are six steps of 1/8 s: the timer keeps what a frame overshoots.
+	[Fact]
+	public void TheLoadersBufferIconTurnsOneStepEachTimeStep()
+	{
+		Load("Loader");
+		for (int i = 0; i < 8; i++)
+			EngineHost.Step(3f / 32f);
+
+		Assert.Equal(360f - 6 * 45f, GameObject.Find("BufferIcon").transform.eulerAngles.z, 3);
+	}
+
+	[Fact]
+	public void TheHeroGlowsOnItsAnimateFlagAndWearsTheSpeedTrailWhileItsPowerUpLasts()
+	{
+		PlayerPrefs.SetInt("GodMode", 1);
+		Load("Game 02");
+		EngineHost.Run(6.5f);
+		Hero hero = GameManager.player;
+		GameObject trail = hero.heroEffects.speedTrailEffect;
+		Assert.False(trail.activeSelf);
+		hero.animate = true;
+		EngineHost.Step();
+		Assert.Equal(100, hero.GetComponent<GlowWithParticles>().particles.particleCount);
+
+		foreach (EnemyBase enemy in WaveManager.Instance.GetAliveEnemies().ToArray())
+			enemy.ApplyDamage(1000);
+		EngineHost.Run(2.5f);
+		PowerUp powerUp = Object.FindObjectOfType<PowerUp>();
+		hero.transform.position = powerUp.transform.position;
+		EngineHost.Step();
+		Assert.True(trail.activeSelf);
+
+		EngineHost.Run(powerUp.duration + 1.2f);
+		Assert.False(trail.activeSelf);
+		Assert.Equal(hero.transform, trail.transform.parent);
+	}
 }
