@@ -12,6 +12,8 @@ public static class Program {
 		("Main Menu", MainMenu.Build),
 		("StoryScene", Story.Build),
 		("Loader", LoaderScene.Build),
+		("Twitter Test", Twitter.Build),
+		("Scripts Test", Scripts.Build),
 	};
 
 	// Every prefab the game loads with Resources.Load: one line each ("Prefabs/...", builder).
