@@ -22,6 +22,7 @@ public class ScriptsTests : TestKit
 		ClickGUI("Logout");
 		ClickGUI("Is User Logged In?");
 		ClickGUI("Post Message (Without Link)");
+		EngineHost.Step();
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.Step();
 

@@ -1,6 +1,6 @@
 // Stand-in for the NeatPlug TwitterSNS plugin's TwitterSNS class: a plain sign-in service. Login succeeds;
-// login and each post are logged and answered through TwitterSNSAgent's events (a failure when logged
-// out) on the next frame, as the plugin answers from its native side.
+// each call is logged, and a login, post or follow is answered through TwitterSNSAgent's events (a
+// failure when logged out) on the next frame, as the plugin answers from its native side.
 using System;
 using System.Collections;
 using UnityEngine;
