@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 using static SceneKit;
 
-static class Prefabs {
+public static class Prefabs {
 	static readonly string[] paces = { "PistolIdle", "PistolWalk", "PistolRun", "RifleIdle", "RifleWalk", "RifleRun" };
 	static readonly string[] heroClips = { "PistolHitReaction", "Dying", "Dying01", "Dying02", "Dying03", "Dying04", "Dying05" };
 	static readonly string[] enemyClips = { "PistolStrafeLeft", "PistolStrafeRight", "RifleStrafeLeft", "RifleStrafeRight" };

@@ -27,9 +27,9 @@ public class StateEnemyStrafe : EnemyStateBase {
 		// either side.
 		float s = Mathf.Sign((float)Random.Range(-1, 1));
 		float a = s * RELOCATION_ANGLE;
-		// The end point lies on the circle of radius d around the player, rotated 180 degrees from
-		// the player-to-enemy angle plus the offset.
-		SphereVector vectorToEndPosition = new SphereVector(d, 0, angleToEnemy + 180 + a);
+		// The end point lies on the circle of radius d around the player, turned by the offset from
+		// the player-to-enemy angle.
+		SphereVector vectorToEndPosition = new SphereVector(d, 0, angleToEnemy + a);
 		endPosition = GameManager.player.cachedTransform.position + (Vector3)vectorToEndPosition;
 			
 		string prefix = enemy.currentWeapon.handlingType.ToString() + "Strafe";

@@ -100,7 +100,10 @@ static class Level {
 		overlay.comboNumber = Make("ComboNumber", overlay.gameObject, typeof(UILabel), typeof(ComboMultiplierNumber)).GetComponent<UILabel>();
 		GameObject swap = Buttons(overlay, hud, "SwapWeaponButton:SendSwapWeaponsMessage");
 		overlay.weaponSwapButton = swap.AddComponent<UIButton>();
-		Wire(swap, Fill(swap.AddComponent<SwapWeaponButton>(), "selectedWeapon", "secondaryWeapon"), "Swap");
+		SwapWeaponButton icons = Fill(swap.AddComponent<SwapWeaponButton>(), "selectedWeapon", "secondaryWeapon");
+		icons.selectedWeapon = icons.weaponSprite1;
+		icons.secondaryWeapon = icons.weaponSprite2;
+		Wire(swap, icons, "Swap");
 		swap.SetActive(false);
 		TutorialPanel tutorial = Panel<TutorialPanel>(overlay.gameObject, false);
 		overlay.tutorialPanel = tutorial;

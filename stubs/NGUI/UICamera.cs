@@ -23,7 +23,8 @@ public class UICamera : MonoBehaviour {
 		return touches.TryGetValue(id, out t) ? t : new MouseOrTouch();
 	}
 
-	void OnEnable() { list.Add(this); }
+	// Cameras destroyed without messages (an engine reset) are forgotten, with the touches they held.
+	void OnEnable() { list.RemoveAll(c => c == null); if (list.Count == 0) touches.Clear(); list.Add(this); }
 
 	// With no UICamera left (the scene is gone) the held touches are forgotten.
 	void OnDisable() { list.Remove(this); if (list.Count == 0) touches.Clear(); }
