@@ -24,13 +24,12 @@ public class CombatTests : TestKit
 		return enemy;
 	}
 
-	static GameObject Wall(Vector3 position)
+	static void Wall(Vector3 position)
 	{
 		GameObject wall = new GameObject("Wall");
 		wall.tag = "Wall";
 		wall.AddComponent<SphereCollider>().radius = 1.5f;
 		wall.transform.position = position + Vector3.up;
-		return wall;
 	}
 
 	static void Touch(int id, float x, float y, TouchPhase phase)
@@ -94,7 +93,7 @@ public class CombatTests : TestKit
 	}
 
 	[Fact]
-	public void EnemiesShootTheHeroShowTheirHealthWhenHitAndScoreWithTheComboWhenKilled()
+	public void EnemiesCloseInAndShootShowTheirHealthWhenHitAndScoreWithTheComboWhenKilled()
 	{
 		Start("Game 04");
 		EngineHost.Run(2f);
