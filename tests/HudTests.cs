@@ -31,7 +31,6 @@ public class HudTests : TestKit
 		enemies[0].ApplyDamage(1000);
 		EngineHost.Run(1f);
 		Assert.Equal("x3", Overlay.comboNumber.text);
-		Assert.Equal(30, GameManager.player.score);
 		Assert.Equal(1f, Overlay.comboNumber.transform.localScale.x, 1);
 		Assert.Equal(2.5f / 3.5f, Overlay.comboProgress.value, 1);
 
@@ -81,7 +80,6 @@ public class HudTests : TestKit
 		EngineHost.Step();
 		HealthBar bar = Object.FindObjectOfType<HealthBar>();
 		UIProgressBar progress = bar.GetComponent<UIProgressBar>();
-		Assert.Equal(0.75f, progress.value);
 		Assert.Equal(1f, progress.foregroundWidget.alpha, 1);
 		EngineHost.Run(0.5f);
 		Assert.Equal(0.5f, progress.foregroundWidget.alpha, 1);

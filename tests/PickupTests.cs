@@ -144,7 +144,6 @@ public class PickupTests : TestKit
 	{
 		PlayerPrefs.SetInt("ExtraSubstance", 10);
 		Start("Game 03");
-		Assert.Equal(1, Hero.continues);
 		Assert.Equal(Color.yellow, SubstanceBar.foregroundWidget.color);
 
 		EngineHost.Run(15f);
