@@ -22,6 +22,8 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	        string url = GetLevelDownloadURL(i);
 	        PlayerPrefs.DeleteKey(url);
 		}
+		// Each session downloads the levels again (from the cache when they are there).
+		StartDownload();
 	}
 	
 	public static string GetLevelDownloadURL(int levelIndex)

@@ -14,7 +14,7 @@ public class ReviewAppManager : MonoSingleton<ReviewAppManager>
 	}
 
 	/// <summary>
-	/// The prompt is the store page of the game; it is shown only once.
+	/// The prompt is the device's rate-this-app dialogue, logged here; it is shown only once.
 	/// </summary>
 	public void CheckForAppRatePrompt()
 	{
@@ -24,7 +24,6 @@ public class ReviewAppManager : MonoSingleton<ReviewAppManager>
 		PlayerPrefs.SetInt("RateAppPrompted", 1);
 		PlayerPrefs.Save();
 
-		Debug.Log("Asking the player to rate the game");
-		Application.OpenURL("https://play.google.com/store/apps/details?id=com.dorvero.redeemers");
+		Debug.Log("Rate this app prompt shown");
 	}
 }
