@@ -201,13 +201,11 @@ namespace UnityEngine {
 				foreach (GameObject x in all) foreach (Component c in x.components.ToArray()) End(c);
 				foreach (GameObject x in all) { x.destroyed = true; scene.Remove(x); }
 				g.transform.DetachSilently();
-			} else if (obj is Transform) {
-				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'.");
-			} else if (obj is Component) {
+			} else {
 				Component c = (Component)obj;
 				End(c);
 				c.go.components.Remove(c);
-			} else obj.destroyed = true;
+			}
 		}
 		static void Tree(GameObject g, List<GameObject> all) {
 			all.Add(g);

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			_transform = new Transform();
@@ -45,8 +44,7 @@ namespace UnityEngine {
 			if (type == typeof(Transform)) return _transform;
 			if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) { Debug.LogError("AddComponent: cannot add " + type.Name); return null; }
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
@@ -59,7 +57,7 @@ namespace UnityEngine {
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : Component { return Collect<T>(false, false).ToArray(); }
+		public T[] GetComponents<T>() where T : Component { return Collect<T>(false).ToArray(); }
 		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 		public Component GetComponentInChildren(Type type) {
 			if (!activeInHierarchy) return null;
@@ -71,14 +69,13 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return Collect<T>(true, includeInactive).ToArray(); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return Collect<T>(true).ToArray(); }
 
-		List<T> Collect<T>(bool deep, bool includeInactive, List<T> into = null) where T : Component {
+		List<T> Collect<T>(bool deep, List<T> into = null) where T : Component {
 			into = into ?? new List<T>();
-			if (deep && !includeInactive && !activeInHierarchy) return into;
+			if (deep && !activeInHierarchy) return into;
 			foreach (Component c in components) if (c is T) into.Add((T)c);
-			if (deep) foreach (Transform child in _transform.children) child.gameObject.Collect(true, includeInactive, into);
+			if (deep) foreach (Transform child in _transform.children) child.gameObject.Collect(true, into);
 			return into;
 		}
 
@@ -87,8 +84,6 @@ namespace UnityEngine {
 		public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
-		public void BroadcastMessage(string methodName) { Broadcast(methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { Broadcast(methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Broadcast(methodName, null, false, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Broadcast(methodName, value, true, options); }
 
@@ -119,11 +114,6 @@ namespace UnityEngine {
 		// The first active scene object with that name.
 		public static GameObject Find(string name) {
 			foreach (GameObject go in EngineHost.scene) if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) {
-			foreach (GameObject go in EngineHost.scene) if (!go.destroyed && go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
 	}

@@ -24,16 +24,13 @@ namespace UnityEngine {
 	public sealed class Input {
 		static readonly Dictionary<KeyCode, double> until = new Dictionary<KeyCode, double>();
 		static readonly List<KeyValuePair<KeyCode, float>> keyQueue = new List<KeyValuePair<KeyCode, float>>();
-		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static readonly List<Touch> active = new List<Touch>(), touchQueue = new List<Touch>();
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
 		public static Touch[] touches { get { return active.ToArray(); } }
-		public static int touchCount { get { return active.Count; } }
-		public static Touch GetTouch(int index) { return active[index]; }
 
 		internal static void QueueKey(KeyCode key, float seconds) { keyQueue.Add(new KeyValuePair<KeyCode, float>(key, seconds)); }
 		internal static void QueueTouch(int fingerId, Vector2 position, TouchPhase phase) { touchQueue.Add(new Touch { id = fingerId, pos = position, ph = phase }); }
@@ -48,8 +45,6 @@ namespace UnityEngine {
 				if (fresh.Contains(k.Key) || now < k.Value - 1e-6) held.Add(k.Key); else until.Remove(k.Key);
 			down = new HashSet<KeyCode>(held);
 			down.ExceptWith(prev);
-			up = new HashSet<KeyCode>(prev);
-			up.ExceptWith(held);
 
 			// Ended touches go; the others stand still unless the host moved them. One event per finger a frame.
 			active.RemoveAll(t => t.ph == TouchPhase.Ended || t.ph == TouchPhase.Canceled);
@@ -64,7 +59,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Clear() {
-			until.Clear(); keyQueue.Clear(); held.Clear(); down.Clear(); up.Clear();
+			until.Clear(); keyQueue.Clear(); held.Clear(); down.Clear();
 			active.Clear(); touchQueue.Clear();
 		}
 	}

@@ -17,16 +17,11 @@ namespace UnityEngine {
 			c.Advance();
 			return c;
 		}
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine c in EngineHost.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
-		}
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) {
 			EngineHost.invokes.Add(new EngineHost.Invocation { target = this, method = methodName, due = EngineHost.time + time, frame = Time.frameCount });
 		}
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == (object)this); }
-		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
 	}
 
 	public class YieldInstruction { }

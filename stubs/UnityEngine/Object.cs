@@ -24,12 +24,11 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original) {
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			Transform t = original is GameObject ? ((GameObject)original).transform : original is Component ? ((Component)original).transform : null;
-			return t == null ? Cloner.CloneAsset(original) : Cloner.Instantiate(original, t.position, t.rotation);
+			Transform t = ((GameObject)original).transform;
+			return Cloner.Instantiate(original, t.position, t.rotation);
 		}
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (!(original is GameObject) && !(original is Component)) return Cloner.CloneAsset(original);
 			return Cloner.Instantiate(original, position, rotation);
 		}
 
@@ -70,7 +69,7 @@ namespace UnityEngine {
 		static readonly Dictionary<Type, bool> plain = new Dictionary<Type, bool>();
 
 		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject src = original as GameObject ?? ((Component)original).gameObject;
+			GameObject src = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			EngineHost.BeginSuppress();
@@ -119,16 +118,6 @@ namespace UnityEngine {
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Flags))
 					if (!script || Serialized(f)) f.SetValue(dst, Copy(f.GetValue(src), map, memo));
-		}
-
-		internal static Object CloneAsset(Object original) {
-			Type type = original.GetType();
-			Object c = (Object)Activator.CreateInstance(type, true);
-			Dictionary<object, object> memo = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			for (Type t = type; t != typeof(Object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(Flags)) f.SetValue(c, Copy(f.GetValue(original), new Dictionary<Object, Object>(), memo));
-			c.name = original.name + "(Clone)";
-			return c;
 		}
 
 		static bool Serialized(FieldInfo f) {

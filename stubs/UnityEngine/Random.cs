@@ -1,10 +1,9 @@
 // Stand-in for Unity's Random (UnityEngine): a seeded generator, so every run is repeatable.
 namespace UnityEngine {
 	public sealed class Random {
-		static int _seed;
 		static System.Random rng = new System.Random(0);
 
-		public static int seed { get { return _seed; } set { _seed = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		// A float from min to max.
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

@@ -3,9 +3,8 @@ using System;
 
 namespace UnityEngine {
 	public class ScriptableObject : Object {
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type type) {
-			ScriptableObject s = (ScriptableObject)Activator.CreateInstance(type, true);
+		public static T CreateInstance<T>() where T : ScriptableObject {
+			T s = (T)Activator.CreateInstance(typeof(T), true);
 			Messages.Call(s, "Awake");
 			Messages.Call(s, "OnEnable");
 			return s;

@@ -10,8 +10,6 @@ namespace UnityEngine {
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -31,9 +29,6 @@ namespace UnityEngine {
 		public static Quaternion Inverse(Quaternion q) {
 			float n = Dot(q, q);
 			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
-		}
-		public static float Angle(Quaternion a, Quaternion b) {
-			return Mathf.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis) {
@@ -62,7 +57,6 @@ namespace UnityEngine {
 				}
 				return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360f), Mathf.Repeat(ey * Mathf.Rad2Deg, 360f), Mathf.Repeat(ez * Mathf.Rad2Deg, 360f));
 			}
-			set { this = Euler(value); }
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
@@ -72,7 +66,7 @@ namespace UnityEngine {
 			if (f == Vector3.zero) return identity;
 			Vector3 r = Vector3.Cross(upwards, f);
 			if (r.sqrMagnitude < 1e-10f) return FromToRotation(Vector3.forward, f);
-			r.Normalize();
+			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			return FromBasis(r, u, f);
 		}
@@ -110,24 +104,6 @@ namespace UnityEngine {
 		static Quaternion Normalize(Quaternion q) {
 			float m = Mathf.Sqrt(Dot(q, q));
 			return m < kEpsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
-			float d = Dot(a, b);
-			if (d < 0f) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-			if (d > 0.9995f) return Lerp(a, b, t);
-			float theta = Mathf.Acos(d), s = Mathf.Sin(theta);
-			float wa = Mathf.Sin((1f - t) * theta) / s, wb = Mathf.Sin(t * theta) / s;
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-			float angle = Angle(from, to);
-			return angle == 0f ? to : SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public override bool Equals(object other) { return other is Quaternion && this == (Quaternion)other; }

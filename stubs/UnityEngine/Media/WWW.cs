@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW, Caching and AssetBundle (UnityEngine): a real HttpClient request in the background
 // (15 s timeout; to EngineHost.WebRoot when the host sets one) that coroutines wait on through isDone; a download
-// cache in a folder under the temp dir; bundles are kept as their downloaded bytes (their contents cannot be read
-// outside Unity).
+// cache in a folder under the temp dir; a bundle gives no objects (its contents cannot be read outside Unity).
 using System;
 using System.Collections;
 using System.IO;
@@ -22,7 +21,6 @@ namespace UnityEngine {
 		AssetBundle m_Bundle;
 
 		public WWW(string url) : this(url, null, (Hashtable)null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, (Hashtable)null) { }
 		// A POST when postData is given, else a GET; headers are name/value pairs.
 		public WWW(string url, byte[] postData, Hashtable headers) {
 			m_Url = url;
@@ -35,7 +33,6 @@ namespace UnityEngine {
 
 		// From the cache when this url and version were downloaded before, else downloaded and cached.
 		// The crc is not checked: the bundle format is Unity's own.
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return LoadFromCacheOrDownload(url, version, 0u); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, Caching.PathFor(url, version)); }
 
 		async Task Fetch(byte[] postData, Hashtable headers, string cacheFile) {
@@ -88,7 +85,7 @@ namespace UnityEngine {
 		// A bundle when the download is one (Unity's "UnityWeb"/"UnityRaw"/"UnityFS" header), else null.
 		public AssetBundle assetBundle {
 			get {
-				if (m_Bundle == null && done && m_Error == null && AssetBundle.IsBundle(m_Bytes)) m_Bundle = new AssetBundle(m_Bytes);
+				if (m_Bundle == null && done && m_Error == null && AssetBundle.IsBundle(m_Bytes)) m_Bundle = new AssetBundle();
 				return m_Bundle;
 			}
 		}
@@ -103,7 +100,6 @@ namespace UnityEngine {
 			return Path.Combine(Folder, hash.Substring(0, 32) + "_" + version);
 		}
 
-		public static bool enabled = true;
 		public static bool ready { get { return true; } }
 		public static bool IsVersionCached(string url, int version) { return File.Exists(PathFor(url, version)); }
 		public static bool CleanCache() {
@@ -117,10 +113,7 @@ namespace UnityEngine {
 	}
 
 	public class AssetBundle : Object {
-		byte[] data;
-
 		internal AssetBundle() { }
-		internal AssetBundle(byte[] data) { this.data = data; }
 		internal static bool IsBundle(byte[] b) {
 			if (b == null || b.Length < 8) return false;
 			string head = Encoding.ASCII.GetString(b, 0, 8);
@@ -128,9 +121,6 @@ namespace UnityEngine {
 		}
 
 		// Unity's serialized assets cannot be read here: a bundle gives no objects.
-		public Object mainAsset { get { return null; } }
 		public Object[] LoadAll() { return new Object[0]; }
-		public Object Load(string name) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { data = null; }
 	}
 }

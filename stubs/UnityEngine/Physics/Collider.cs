@@ -1,7 +1,6 @@
-// Stand-in for Unity's Collider, SphereCollider, BoxCollider and CharacterController (UnityEngine):
-// every collider is a sphere, or a vertical capsule for the CharacterController; the ground is the plane y = 0.
+// Stand-in for Unity's Collider, SphereCollider and CharacterController (UnityEngine): every collider is a
+// sphere, or a vertical capsule for the CharacterController; the ground is the plane y = 0.
 namespace UnityEngine {
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class Collider : Component {
 		public bool enabled = true;
@@ -29,60 +28,28 @@ namespace UnityEngine {
 		internal float WorldSegment { get { return Mathf.Max(0f, LocalHalfHeight * Scale - WorldRadius); } }
 		internal float Bottom { get { return WorldCenter.y - WorldSegment - WorldRadius; } }
 		internal bool Live { get { return this != null && enabled && gameObject.activeInHierarchy; } }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
-			hitInfo = new RaycastHit();
-			float t;
-			Vector3 normal;
-			if (!Physics.Intersect(this, ray.origin, ray.direction, out t, out normal) || t > distance) return false;
-			hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = this };
-			return true;
-		}
 	}
 
 	public class SphereCollider : Collider {
 		public float radius = 0.5f;
-		public Vector3 center;
-		internal override Vector3 LocalCenter { get { return center; } }
 		internal override float LocalRadius { get { return radius; } }
 	}
 
-	// A box counts as the sphere around half its largest side.
-	public class BoxCollider : Collider {
-		public Vector3 size = Vector3.one;
-		public Vector3 center;
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override float LocalRadius { get { return Mathf.Max(size.x, size.y, size.z) * 0.5f; } }
-	}
-
-	// Moves on the ground plane; it is not stopped by other colliders.
+	// Moves on the ground plane; it is not stopped by other colliders. Unity's default size: radius 0.5, height 2.
 	public class CharacterController : Collider {
-		public float radius = 0.5f;
-		public float height = 2f;
 		public Vector3 center;
-		public float slopeLimit = 45f;
-		public float stepOffset = 0.3f;
 		bool grounded;
-		Vector3 lastVelocity;
 		float fallSpeed;
 
 		internal override Vector3 LocalCenter { get { return center; } }
-		internal override float LocalRadius { get { return radius; } }
-		internal override float LocalHalfHeight { get { return height * 0.5f; } }
+		internal override float LocalHalfHeight { get { return 1f; } }
 
-		public bool isGrounded { get { return grounded; } }
-		public Vector3 velocity { get { return lastVelocity; } }
-
-		public CollisionFlags Move(Vector3 motion) {
+		void Move(Vector3 motion) {
 			Transform t = transform;
-			Vector3 start = t.position;
-			t.position = start + motion;
+			t.position += motion;
 			float bottom = Bottom;
 			if (bottom < 0f) t.position += new Vector3(0f, -bottom, 0f);
 			grounded = Bottom <= 0.001f;
-			float dt = Time.deltaTime;
-			lastVelocity = dt > 0f ? (t.position - start) / dt : Vector3.zero;
-			return grounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 
 		// Moves at speed (its y ignored) for this frame, with gravity.

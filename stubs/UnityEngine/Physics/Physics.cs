@@ -1,64 +1,35 @@
-// Stand-in for Unity's Physics, Ray, RaycastHit and LayerMask (UnityEngine): ray and overlap queries against
+// Stand-in for Unity's Physics and RaycastHit (UnityEngine): ray and overlap queries against
 // sphere (and vertical capsule) colliders, Rigidbody motion, and trigger enter/stay/exit messages each step.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
-	public struct Ray {
-		Vector3 m_Origin, m_Direction;
-		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-		public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
-	}
-
 	public struct RaycastHit {
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-	}
-
-	public struct LayerMask {
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water" };
-		public int value;
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-		public static int GetMask(params string[] layerNames) {
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-			return mask;
-		}
 	}
 
 	public static class Physics {
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		// Trigger pairs overlapping at the last step.
 		static HashSet<Pair> touching = new HashSet<Pair>();
 
-		static List<Collider> Colliders(int layerMask) {
+		static List<Collider> Colliders() {
 			List<Collider> r = new List<Collider>();
 			foreach (GameObject go in EngineHost.SceneObjects) {
-				if (!go.activeInHierarchy || ((1 << go.layer) & layerMask) == 0) continue;
+				if (!go.activeInHierarchy) continue;
 				foreach (Collider c in go.GetComponents<Collider>()) if (c.enabled) r.Add(c);
 			}
 			return r;
 		}
 
 		// Where a ray (unit direction) first enters the collider; a ray starting inside does not hit it.
-		internal static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t, out Vector3 normal) {
+		static bool Intersect(Collider c, Vector3 o, Vector3 d, out float t) {
 			Vector3 center = c.WorldCenter;
 			float r = c.WorldRadius, h = c.WorldSegment;
 			t = float.MaxValue;
-			normal = Vector3.zero;
 			if (SegmentDistance(o, center, h) < r) return false;
 			if (h > 0f) {
 				// The side of the vertical cylinder, then the end spheres.
@@ -67,16 +38,13 @@ namespace UnityEngine {
 				if (a > 1e-8f && b * b - a * cc >= 0f) {
 					float s = (-b - Mathf.Sqrt(b * b - a * cc)) / a;
 					float y = o.y + d.y * s;
-					if (s >= 0f && y >= center.y - h && y <= center.y + h) {
-						t = s;
-						normal = new Vector3(dx + d.x * s, 0f, dz + d.z * s).normalized;
-					}
+					if (s >= 0f && y >= center.y - h && y <= center.y + h) t = s;
 				}
 			}
 			for (int end = -1; end <= 1; end += 2) {
 				Vector3 sc = center + new Vector3(0f, end * h, 0f);
 				float s;
-				if (SphereHit(o, d, sc, r, out s) && s < t) { t = s; normal = (o + d * s - sc).normalized; }
+				if (SphereHit(o, d, sc, r, out s) && s < t) t = s;
 				if (h == 0f) break;
 			}
 			return t != float.MaxValue;
@@ -103,48 +71,21 @@ namespace UnityEngine {
 			return dx * dx + dy * dy + dz * dz < r * r;
 		}
 
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) {
 			List<RaycastHit> hits = new List<RaycastHit>();
 			Vector3 d = direction.normalized;
 			if (d == Vector3.zero) return hits.ToArray();
-			foreach (Collider c in Colliders(layerMask)) {
+			foreach (Collider c in Colliders()) {
 				float t;
-				Vector3 n;
-				if (Intersect(c, origin, d, out t, out n) && t <= distance)
-					hits.Add(new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c });
+				if (Intersect(c, origin, d, out t) && t <= distance)
+					hits.Add(new RaycastHit { point = origin + d * t, distance = t, collider = c });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return RaycastAll(ray.origin, ray.direction, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit[] hits = RaycastAll(origin, direction, distance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Raycast(ray.origin, ray.direction, distance, layerMask);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
-			return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
-			return Raycast(start, end - start, (end - start).magnitude, layerMask);
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) {
+		public static Collider[] OverlapSphere(Vector3 position, float radius) {
 			List<Collider> r = new List<Collider>();
-			foreach (Collider c in Colliders(layerMask))
+			foreach (Collider c in Colliders())
 				if (SegmentDistance(position, c.WorldCenter, c.WorldSegment) < radius + c.WorldRadius) r.Add(c);
 			return r.ToArray();
 		}
@@ -159,7 +100,7 @@ namespace UnityEngine {
 				if (go.activeInHierarchy)
 					foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(deltaTime);
 
-			List<Collider> all = Colliders(AllLayers);
+			List<Collider> all = Colliders();
 			HashSet<Pair> now = new HashSet<Pair>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {
