@@ -8,9 +8,6 @@ namespace Chartboost
 	{
 		public enum CBImpressionError
 		{
-			Internal,
-			InternetUnavailable,
-			NoAdFound
 		}
 
 		public static event Action<string, CBImpressionError> didFailToLoadInterstitialEvent;

@@ -1,7 +1,6 @@
 // Stand-in for the Facebook Unity SDK's FB class: a plain sign-in service that logs what is posted.
 using System.Collections;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
 using UnityEngine;
 
 public delegate void InitDelegate();
@@ -22,8 +21,7 @@ public static class FB
 	{
 		Debug.Log("FB.Init");
 		hideUnity = onHideUnity;
-		if (onInitComplete != null)
-			onInitComplete();
+		onInitComplete();
 	}
 
 	// The login dialog hides the game while it is open; the sign-in succeeds.
@@ -48,30 +46,22 @@ public static class FB
 		if (hideUnity != null)
 			hideUnity(true);
 		if (callback != null)
-			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "is_logged_in", true }, { "user_id", UserId } })));
+			callback(new FBResult(""));
 	}
 
 	public static void PublishInstall(FacebookDelegate callback)
 	{
 		Debug.Log("FB.PublishInstall");
-		if (callback != null)
-			callback(new FBResult("true"));
 	}
 
-	// A Graph API call: logged with its form data, answered as the service would (an error when logged out).
-	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData = null)
+	// A Graph API call: logged with its form data, answered with no error and an empty text.
+	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
 	{
 		string data = "";
-		if (formData != null)
-			foreach (KeyValuePair<string, string> pair in formData)
-				data += " " + pair.Key + "=" + pair.Value;
+		foreach (KeyValuePair<string, string> pair in formData)
+			data += " " + pair.Key + "=" + pair.Value;
 		Debug.Log("FB.API: " + method + " " + query + data);
-		if (callback == null)
-			return;
-		if (IsLoggedIn)
-			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "success", true } })));
-		else
-			callback(new FBResult("", "not logged in"));
+		callback(new FBResult(""));
 	}
 
 	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture)

@@ -1,10 +1,9 @@
-// Stand-in for the Facebook Unity SDK's FBResult: the text of an answer and its error (null when none).
+// Stand-in for the Facebook Unity SDK's FBResult: the text of an answer and its error (null: no call fails here).
 public class FBResult
 {
-	public FBResult(string text, string error = null)
+	public FBResult(string text)
 	{
 		Text = text;
-		Error = error;
 	}
 
 	public string Text { get; private set; }

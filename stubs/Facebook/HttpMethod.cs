@@ -3,8 +3,6 @@ namespace Facebook
 {
 	public enum HttpMethod
 	{
-		GET,
-		POST,
-		DELETE
+		POST
 	}
 }

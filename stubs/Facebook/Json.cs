@@ -1,15 +1,12 @@
-// Stand-in for the Facebook Unity SDK's Facebook.MiniJSON.Json over System.Text.Json: objects become
+// Stand-in for the Facebook Unity SDK's Facebook.MiniJSON.Json over System.Text.Json: Deserialize makes objects
 // Dictionary<string, object>, arrays List<object>, whole numbers long, other numbers double; bad text gives null.
 using System.Collections.Generic;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace Facebook.MiniJSON
 {
 	public static class Json
 	{
-		static readonly JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-
 		public static object Deserialize(string json)
 		{
 			if (json == null)
@@ -23,11 +20,6 @@ namespace Facebook.MiniJSON
 			{
 				return null;
 			}
-		}
-
-		public static string Serialize(object obj)
-		{
-			return JsonSerializer.Serialize(obj, options);
 		}
 
 		static object ToObject(JsonElement e)

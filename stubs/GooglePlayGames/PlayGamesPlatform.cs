@@ -45,8 +45,7 @@ namespace GooglePlayGames
 		{
 			Debug.Log("PlayGames: sign in");
 			user.authenticated = true;
-			if (callback != null)
-				callback(true);
+			callback(true);
 		}
 
 		public void SignOut()
@@ -82,9 +81,8 @@ namespace GooglePlayGames
 
 		void Answer(string call, Action<bool> callback)
 		{
-			Debug.Log("PlayGames: " + call + (user.authenticated ? "" : " (not signed in)"));
-			if (callback != null)
-				callback(user.authenticated);
+			Debug.Log("PlayGames: " + call);
+			callback(user.authenticated);
 		}
 	}
 }

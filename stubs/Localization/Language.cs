@@ -23,11 +23,8 @@ public static class Language {
 	// Switches by code name ("ES"); an unknown name leaves the language as it is.
 	public static void SwitchLanguage(string code) {
 		LanguageCode c;
-		if (Enum.TryParse(code, true, out c) && Enum.IsDefined(typeof(LanguageCode), c)) SwitchLanguage(c);
-	}
-
-	public static void SwitchLanguage(LanguageCode code) {
-		PlayerPrefs.SetString(PrefsKey, code.ToString());
+		if (!Enum.TryParse(code, true, out c) || !Enum.IsDefined(typeof(LanguageCode), c)) return;
+		PlayerPrefs.SetString(PrefsKey, c.ToString());
 		PlayerPrefs.Save();
 	}
 

@@ -24,27 +24,15 @@ public class UISlider : UIProgressBar {
 }
 
 public class UIToggle : MonoBehaviour {
-	// Toggles sharing a non-zero group: switching one on switches the others off.
-	public int group;
 	// The receiver and method told the new state on a click (as a toggle wired in the editor).
 	public GameObject eventReceiver;
 	public string functionName;
-	bool mValue;
+	public bool value;
 
-	public bool value {
-		get { return mValue; }
-		set {
-			mValue = value;
-			if (!value || group == 0) return;
-			foreach (UIToggle other in Object.FindObjectsOfType(typeof(UIToggle)))
-				if (other != this && other.group == group) other.mValue = false;
-		}
-	}
-
-	// A tap (the host sends OnClick) flips the toggle; a grouped one only switches on.
+	// A tap (the host sends OnClick) flips the toggle.
 	void OnClick() {
 		if (!enabled) return;
-		value = group != 0 ? true : !value;
+		value = !value;
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
 	}

@@ -52,12 +52,9 @@ public class UIRoot : MonoBehaviour {
 	public int activeHeight { get { return manualHeight; } }
 
 	// Sends the message to every object under each active UIRoot.
-	public static void Broadcast(string funcName) { Broadcast(funcName, null); }
-
-	public static void Broadcast(string funcName, object param) {
+	public static void Broadcast(string funcName) {
 		foreach (UIRoot root in Object.FindObjectsOfType(typeof(UIRoot)))
-			if (param == null) root.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
-			else root.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
+			root.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

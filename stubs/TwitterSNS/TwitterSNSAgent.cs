@@ -32,9 +32,6 @@ public static class TwitterSNSAgent
 		}
 		instanceFound = true;
 		UnityEngine.Object.DontDestroyOnLoad(gameObject);
-		if (objectsToKeep != null)
-			foreach (GameObject go in objectsToKeep)
-				UnityEngine.Object.DontDestroyOnLoad(go);
 	}
 
 	internal static void UserLoggedIn() { if (OnUserLoggedIn != null) OnUserLoggedIn(); }

@@ -11,14 +11,13 @@ public class UniWebView : MonoBehaviour
 	public event ReceivedMessageDelegate OnReceivedMessage;
 
 	public string url;
-	public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
+	public UniWebViewEdgeInsets insets;
 
 	public void Load()
 	{
 		Debug.Log("UniWebView.Load: " + url);
-		bool success = !string.IsNullOrEmpty(url);
 		if (OnLoadComplete != null)
-			OnLoadComplete(this, success, success ? null : "no url to load");
+			OnLoadComplete(this, true, null);
 	}
 
 	public void Show()

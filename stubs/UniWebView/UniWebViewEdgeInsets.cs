@@ -1,13 +1,11 @@
-// Stand-in for the UniWebView plugin's UniWebViewEdgeInsets: the web view's margins from the screen edges.
+// Stand-in for the UniWebView plugin's UniWebViewEdgeInsets: the web view's top and bottom margins (the side ones are not kept).
 public class UniWebViewEdgeInsets
 {
-	public int top, left, bottom, right;
+	public int top, bottom;
 
 	public UniWebViewEdgeInsets(int top, int left, int bottom, int right)
 	{
 		this.top = top;
-		this.left = left;
 		this.bottom = bottom;
-		this.right = right;
 	}
 }

@@ -34,40 +34,38 @@ public class iTween : MonoBehaviour {
 		t.toValue = args["to"];
 	}
 
-	// Moves to "position" (Vector3 or Transform) or to the given x/y/z, in world space unless islocal
+	// Moves to "position" (a Vector3) or to the given x/y/z, in world space unless islocal
 	// ("space" is for the By tweens and is not read here, as in iTween).
 	public static void MoveTo(GameObject target, Hashtable args) {
 		iTween t = Launch(target, args, Kind.Move);
 		t.isLocal = args.Contains("islocal") && (bool)args["islocal"];
 		t.useAxis = new bool[] { args.Contains("x"), args.Contains("y"), args.Contains("z") };
 		if (args.Contains("position")) {
-			object p = args["position"];
-			t.end = p is Transform ? (t.isLocal ? ((Transform)p).localPosition : ((Transform)p).position) : (Vector3)p;
+			t.end = (Vector3)args["position"];
 			t.useAxis = new bool[] { true, true, true };
 		} else t.end = new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f));
 	}
 
-	// Scales to "scale" (Vector3, or a number for all axes) or to the given x/y/z.
+	// Scales to "scale" (Vector3, or a number for all axes).
 	public static void ScaleTo(GameObject target, Hashtable args) {
 		iTween t = Launch(target, args, Kind.Scale);
-		t.end = ScaleArg(target, args);
+		t.end = ScaleArg(args);
 	}
 
 	// Sets the scale to "scale" at once and tweens back to the scale the object had.
 	public static void ScaleFrom(GameObject target, Hashtable args) {
 		Vector3 original = target.transform.localScale;
-		target.transform.localScale = ScaleArg(target, args);
+		target.transform.localScale = ScaleArg(args);
 		iTween t = Launch(target, args, Kind.Scale);
 		t.start = target.transform.localScale;
 		t.fixedStart = true;
 		t.end = original;
 	}
 
-	// Shakes the position by up to "amount" (or x/y/z) on each axis, fading out, then puts it back.
+	// Shakes the world position by up to x/y/z on each axis, fading out, then puts it back.
 	public static void ShakePosition(GameObject target, Hashtable args) {
 		iTween t = Launch(target, args, Kind.Shake);
-		t.isLocal = args.Contains("islocal") && (bool)args["islocal"];
-		t.axes = args.Contains("amount") ? (Vector3)args["amount"] : new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f));
+		t.axes = new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f));
 	}
 
 	// Stops every tween on the object, without callbacks.
@@ -101,10 +99,9 @@ public class iTween : MonoBehaviour {
 		float percentage = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;
 		Apply(percentage);
 		if (kind == Kind.Value) Callback("onupdate", CurrentValue(percentage));
-		else Callback("onupdate", args["onupdateparams"]);
 		if (percentage >= 1f) {
 			Dispose();
-			Callback("oncomplete", args["oncompleteparams"]);
+			Callback("oncomplete", null);
 		}
 	}
 
@@ -119,8 +116,8 @@ public class iTween : MonoBehaviour {
 			start = isLocal ? tr.localPosition : tr.position;
 			end = new Vector3(useAxis[0] ? end.x : start.x, useAxis[1] ? end.y : start.y, useAxis[2] ? end.z : start.z);
 		} else if (kind == Kind.Scale && !fixedStart) start = tr.localScale;
-		else if (kind == Kind.Shake) start = isLocal ? tr.localPosition : tr.position;
-		Callback("onstart", args["onstartparams"]);
+		else if (kind == Kind.Shake) start = tr.position;
+		Callback("onstart", null);
 	}
 
 	void Apply(float percentage) {
@@ -132,9 +129,8 @@ public class iTween : MonoBehaviour {
 		} else if (kind == Kind.Scale) tr.localScale = start + (end - start) * k;
 		else if (kind == Kind.Shake) {
 			float fade = 1f - percentage;
-			Vector3 p = percentage >= 1f ? start : start + new Vector3(
+			tr.position = percentage >= 1f ? start : start + new Vector3(
 				UnityEngine.Random.Range(-axes.x, axes.x) * fade, UnityEngine.Random.Range(-axes.y, axes.y) * fade, UnityEngine.Random.Range(-axes.z, axes.z) * fade);
-			if (isLocal) tr.localPosition = p; else tr.position = p;
 		}
 	}
 
@@ -176,14 +172,8 @@ public class iTween : MonoBehaviour {
 		return args.Contains(key) ? Convert.ToSingle(args[key]) : fallback;
 	}
 
-	static Vector3 ScaleArg(GameObject target, Hashtable args) {
-		if (args.Contains("scale")) {
-			object s = args["scale"];
-			if (s is Vector3) return (Vector3)s;
-			if (s is Transform) return ((Transform)s).localScale;
-			return Vector3.one * Convert.ToSingle(s);
-		}
-		Vector3 v = target.transform.localScale;
-		return new Vector3(Num(args, "x", v.x), Num(args, "y", v.y), Num(args, "z", v.z));
+	static Vector3 ScaleArg(Hashtable args) {
+		object s = args["scale"];
+		return s is Vector3 ? (Vector3)s : Vector3.one * Convert.ToSingle(s);
 	}
 }
