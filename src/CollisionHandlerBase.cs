@@ -8,17 +8,12 @@ using UnityEngine;
 public class CollisionHandlerBase : OptimizedGameObject
 {
 	/// <summary>
-	/// By default the character on this object takes the bullet, which is spent on it. Enemies do
-	/// not hurt each other.
+	/// By default the character on this object takes the bullet, which is spent on it.
 	/// </summary>
 	public virtual void BulletHit( Bullet bullet )
 	{
 		CharacterBase character = GetComponent<CharacterBase>();
 		if( character == null || character.IsDead() || bullet.distanceTravelled >= bullet.maxDistance )
-		{
-			return;
-		}
-		if( character is EnemyBase && bullet.characterOwner is EnemyBase )
 		{
 			return;
 		}

@@ -26,10 +26,6 @@ public class FloatSDInterpolator {
 	}
 
 	public void Update() {
-		if (smoothTime <= 0f) {
-			value = targetValue;
-			return;
-		}
 		value = Mathf.SmoothDamp(value, targetValue, ref velocity, smoothTime);
 	}
 }

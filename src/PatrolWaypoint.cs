@@ -5,8 +5,4 @@ using UnityEngine;
 /// </summary>
 public class PatrolWaypoint : MonoBehaviour
 {
-	void OnDrawGizmos()
-	{
-		Gizmos.DrawWireSphere(transform.position, 0.5f);
-	}
 }
