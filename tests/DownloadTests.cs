@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -19,21 +20,22 @@ public class DownloadTests : TestKit
 		}
 	}
 
+	// The session's download (at the menu's start) finds nothing; level 6 is then put on the web and the
+	// cache cleaned: the download runs again and level 6 comes in.
 	[Fact]
 	public void CleaningTheCacheDownloadsLevels5To14InTurnAndCachesWhatItGets()
 	{
-		string web = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
 		string level6 = AdditionalContentDownloader.GetLevelDownloadURL(6);
-		string file = web + new Uri(level6).Host + new Uri(level6).AbsolutePath;
+		Load("Main Menu");
+		RunUntil(() => Log.Split("Could not find").Length == 12);
+		string file = folder + new Uri(level6).Host + new Uri(level6).AbsolutePath;
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
 		File.WriteAllText(file, "UnityFS bundle");
-		Load("Main Menu");
-		EngineHost.WebRoot = new Uri(web).AbsoluteUri;
 
 		GameObject.Find("OptionsButton").SendMessage("OnClick");
 		EngineHost.Run(1f);
 		GameObject.Find("CleanCacheButton").SendMessage("OnClick");
-		RunUntil(() => Log.Split("Could not find").Length == 11);
+		RunUntil(() => Log.Split("Could not find").Length == 21);
 		EngineHost.Run(0.2f);
 
 		Assert.Contains("Download coroutine started", Log);
@@ -44,8 +46,6 @@ public class DownloadTests : TestKit
 		Assert.True(Log.IndexOf("DLC_ANDROID_05") < Log.IndexOf("DLC_ANDROID_14"));
 		Assert.Contains("WWW Error: Could not find", Log);
 		Assert.Contains("for URL: https://example-bucket.s3.amazonaws.com/TestFile.txt", Log);
-		Caching.CleanCache();
-		Directory.Delete(web, true);
 	}
 
 	// The S3 GET carries its date in x-amz-date and "AWS key:signature", the signature the Base64
@@ -53,18 +53,31 @@ public class DownloadTests : TestKit
 	[Fact]
 	public void SignsTheS3RequestWithHmacSha1AndLogsTheResponse()
 	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0); // a port nothing else holds
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
 		HttpListener server = new HttpListener();
-		int port = 40000 + Environment.ProcessId % 20000;
 		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		server.Start();
 		EngineHost.WebRoot = "http://127.0.0.1:" + port + "/";
 		var got = server.GetContextAsync();
 		Load("Main Menu");
-		RunUntil(() => got.IsCompleted);
-		HttpListenerRequest request = got.Result.Request;
-		byte[] body = Encoding.UTF8.GetBytes("hello");
-		got.Result.Response.OutputStream.Write(body, 0, body.Length);
-		got.Result.Response.Close();
+		AdditionalContentDownloader.Instance.StopDownload(); // the session's first level is asked for, no more
+		HttpListenerRequest request = null;
+		for (int served = 0; served < 2; served++) { // that level (not there) and the S3 file, in either order
+			RunUntil(() => got.IsCompleted);
+			HttpListenerResponse response = got.Result.Response;
+			if (got.Result.Request.Url.AbsolutePath.Contains("DLC_"))
+				response.StatusCode = 404;
+			else {
+				request = got.Result.Request;
+				byte[] body = Encoding.UTF8.GetBytes("hello");
+				response.OutputStream.Write(body, 0, body.Length);
+			}
+			response.Close();
+			got = server.GetContextAsync();
+		}
 		RunUntil(() => Log.Contains("Url: "));
 		server.Stop();
 

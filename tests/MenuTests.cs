@@ -52,12 +52,10 @@ public class MenuTests : TestKit
 		Assert.Contains("Application.Quit", Log);
 	}
 
+	// The walk above goes back from the main menu, options, credits, missions and the web page.
 	[Theory]
-	[InlineData(GUIManager.EMenu.MAIN_MENU, GUIManager.EMenu.EXIT_CONFIRMATION)]
 	[InlineData(GUIManager.EMenu.EXIT_CONFIRMATION, GUIManager.EMenu.MAIN_MENU)]
-	[InlineData(GUIManager.EMenu.OPTIONS, GUIManager.EMenu.MAIN_MENU)]
 	[InlineData(GUIManager.EMenu.LEVEL_SELECT, GUIManager.EMenu.MISSION_SELECT)]
-	[InlineData(GUIManager.EMenu.CREDITS, GUIManager.EMenu.OPTIONS)]
 	public void BackKeyGoesOneLevelUp(GUIManager.EMenu from, GUIManager.EMenu to)
 	{
 		Start();
@@ -141,10 +139,11 @@ public class MenuTests : TestKit
 	public void ResetClearsTheSavedProgressAndCleaningTheCacheItsDownloads()
 	{
 		UserDataManager.Instance.SetLevelProgress(0, 3, 40f, 900);
-		PlayerPrefs.SetFloat(AdditionalContentDownloader.GetLevelDownloadURL(7), 1f);
 		PlayerPrefs.Save();
 		Reset();
 		Start();
+		AdditionalContentDownloader.Instance.StopDownload();
+		PlayerPrefs.SetFloat(AdditionalContentDownloader.GetLevelDownloadURL(7), 1f);
 		Click("OptionsButton");
 		Click("CleanCacheButton");
 		Assert.Equal(0f, PlayerPrefs.GetFloat(AdditionalContentDownloader.GetLevelDownloadURL(7)));

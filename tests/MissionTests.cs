@@ -80,6 +80,7 @@ public class MissionTests : TestKit
 	public void OpensARoomByItsLockAndDownload(int mission, int room, bool overrideLocks, float progress, string loads, bool alert)
 	{
 		Load("Main Menu");
+		AdditionalContentDownloader.Instance.StopDownload(); // the session's download would write the progress set here
 		for (int i = 0; i < 6; i++)
 			UserDataManager.Instance.SetLevelProgress(i, 0, 0f, 0);
 		PlayerPrefs.SetInt("Mission", mission);

@@ -139,29 +139,15 @@ public class PickupTests : TestKit
 		Assert.False(Hero.heroEffects.speedPowerupParticles.enableEmission);
 	}
 
+	// Time slows to half and the hero's multipliers rise to 2 over three seconds; the yellow bar empties
+	// over thirty real seconds; then all goes back to 1 over three more.
 	[Fact]
-	public void TheExtraSubstanceSuperchargeEmptiesItsYellowBarOverThirtyRealSeconds()
-	{
-		PlayerPrefs.SetInt("ExtraSubstance", 10);
-		Start("Game 03");
-		Assert.Equal(Color.yellow, SubstanceBar.foregroundWidget.color);
-
-		EngineHost.Run(15f);
-		Assert.Equal(0.5f, SubstanceBar.value, 1);
-		EngineHost.Run(15.1f);
-
-		Assert.Contains("Substance Supercharge deactivated", Log);
-		Assert.Equal(Color.white, SubstanceBar.foregroundWidget.color);
-		Assert.False(GameManager.Instance.substanceSupercharge);
-	}
-
-	// Time slows to half and the hero's multipliers rise to 2 over three seconds; then all goes back to 1.
-	[Fact]
-	public void TheSuperchargeEasesTimeAndMultipliersOverThreeSecondsEachWay()
+	public void TheSuperchargeEasesTimeAndMultipliersOverThreeSecondsEachWayAndEmptiesItsYellowBar()
 	{
 		PlayerPrefs.SetInt("GodMode", 1);
 		Start("Game 03");
 		Hero.CollectSubstance(10);
+		Assert.Equal(Color.yellow, SubstanceBar.foregroundWidget.color);
 		EngineHost.Run(1.5f);
 		Assert.InRange(Time.timeScale, 0.55f, 0.95f);
 		Assert.InRange(Hero.weaponDamageMultiplier, 1.1f, 1.9f);
@@ -171,7 +157,15 @@ public class PickupTests : TestKit
 		Assert.Equal(2f, Hero.movementSpeedMultiplier);
 		Assert.Equal(2f, Hero.rateOfFireMultiplier);
 
-		EngineHost.Run(30f);
+		EngineHost.Run(11.9f);
+		Assert.Equal(0.5f, SubstanceBar.value, 1);
+		EngineHost.Run(15.1f);
+
+		Assert.Contains("Substance Supercharge deactivated", Log);
+		Assert.Equal(Color.white, SubstanceBar.foregroundWidget.color);
+		Assert.False(GameManager.Instance.substanceSupercharge);
+
+		EngineHost.Run(3f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, Hero.bulletSpeedMultiplier);
 	}

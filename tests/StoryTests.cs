@@ -3,21 +3,10 @@ using Xunit;
 
 public class StoryTests : TestKit
 {
+	// Four plates of 8 s each: only the plate in turn shows, the second's bubble and the third's
+	// explosion come in on it, and the Loader opens 2 s after the last, then the main menu.
 	[Fact]
 	public void PlaysTheWholeStoryThenTheLoaderOpensTheMainMenu()
-	{
-		Load("StoryScene");
-		EngineHost.Run(40f);
-
-		Assert.Equal("Main Menu", Application.loadedLevelName);
-		Assert.Contains("Flurry: timed Event_User_Viewed_Story", Log);
-		Assert.Contains("Flurry: end Event_User_Viewed_Story", Log);
-	}
-
-	// Four plates of 8 s each: only the plate in turn shows, the second's bubble and the third's
-	// explosion come in on it, and the Loader opens 2 s after the last.
-	[Fact]
-	public void ShowsThePlatesInTurnThenLeavesForTheLoader()
 	{
 		Load("StoryScene");
 		for (int plate = 1; plate <= 4; plate++)
@@ -35,6 +24,11 @@ public class StoryTests : TestKit
 		EngineHost.Run(1f);
 		Assert.Equal("Loader", Application.loadedLevelName);
 		Assert.Equal("Main Menu", PlayerPrefs.GetString("LevelToLoad"));
+
+		EngineHost.Run(5.5f);
+		Assert.Equal("Main Menu", Application.loadedLevelName);
+		Assert.Contains("Flurry: timed Event_User_Viewed_Story", Log);
+		Assert.Contains("Flurry: end Event_User_Viewed_Story", Log);
 	}
 
 	[Fact]

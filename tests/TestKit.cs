@@ -2,15 +2,21 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Starts each test from a clean engine: no objects, no listeners, empty prefs in a file of its own.
+// Starts each test from a clean engine: no objects, no listeners, empty prefs in a file of its own, and a
+// temp folder of its own (the web, the download cache), shared with no other test or test run.
 public abstract class TestKit : IDisposable
 {
-	protected readonly string prefsPath = Path.GetTempFileName();
+	static readonly string systemTemp = Path.GetTempPath();
+	protected readonly string folder = Path.Combine(systemTemp, Path.GetRandomFileName()) + "/";
+	protected readonly string prefsPath;
 	readonly StringWriter log = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
 	protected TestKit()
 	{
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("TMPDIR", folder);
+		prefsPath = folder + "game.prefs";
 		Reset();
 		SignOut();
 		Console.SetOut(log);
@@ -29,7 +35,7 @@ public abstract class TestKit : IDisposable
 		Console.SetOut(console);
 		EngineHost.Reset();
 		MessengerInternal.eventTable.Clear();
-		File.Delete(prefsPath);
+		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
 	// A restart of the game: the engine and the event table emptied, the prefs read again from the file.
@@ -38,7 +44,7 @@ public abstract class TestKit : IDisposable
 		EngineHost.Reset();
 		MessengerInternal.eventTable.Clear();
 		EngineHost.PrefsPath = prefsPath;
-		EngineHost.WebRoot = new Uri(Path.GetTempPath()).AbsoluteUri; // the web: files here, never the internet
+		EngineHost.WebRoot = new Uri(folder).AbsoluteUri; // the web: files here, never the internet
 		Program.Register();
 	}
 
