@@ -371,9 +371,6 @@ public class GameManager : MonoSingleton<GameManager>
 			if (currentLevelNumber == 0 && !firedNonDefaultWeapon)
 				AchievementManager.Instance.ReportUnlockedAchievement(EAchivement.LEVEL_1_DEFAULT_GUN_ONLY);
 
-			// This level's stars count toward the total below, so its progress is saved first.
-			UserDataManager.Instance.SetLevelProgress(currentLevelNumber, starsObtained, 0f, player.score);
-
 			// Checked on any of the first five levels, once at least five levels exist; 15 stars
 			// means three on each of five levels.
 			if (currentLevelNumber >= 0 && currentLevelNumber <= 4 && UserDataManager.Instance.GetLevelCount() >= 5) {
