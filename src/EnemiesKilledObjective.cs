@@ -29,8 +29,9 @@ public class EnemiesKilledObjective : ObjectiveBase {
 		if(objectiveActive == false){ return;}
 		currentKills++;
 		EventManager<int>.Broadcast(GAME_EVENTS.INTERFACE_ENEMY_KILLED_COUNT_UPDATED, targetKills - currentKills);
-		// Uses >= so that kills arriving after the target is reached still end the game as a win.
+		// Deactivates at the target so that later kills neither count nor end the game again.
 		if(currentKills >= targetKills){
+			objectiveActive = false;
 			GameManager.Instance.EndGame(true);
 		}
 	}

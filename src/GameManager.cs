@@ -312,6 +312,9 @@ public class GameManager : MonoSingleton<GameManager>
 	#region End Game, on game over, end game
 	public void EndGame(bool missionAccomplished)
 	{
+		if (gameOver)
+			return;
+
 		// Remembered so RestartGame can count repeated restarts after a failure.
 		achievementFailedMission = !missionAccomplished;
 
@@ -371,16 +374,6 @@ public class GameManager : MonoSingleton<GameManager>
 			if (currentLevelNumber == 0 && !firedNonDefaultWeapon)
 				AchievementManager.Instance.ReportUnlockedAchievement(EAchivement.LEVEL_1_DEFAULT_GUN_ONLY);
 
-			// Checked on any of the first five levels, once at least five levels exist; 15 stars
-			// means three on each of five levels.
-			if (currentLevelNumber >= 0 && currentLevelNumber <= 4 && UserDataManager.Instance.GetLevelCount() >= 5) {
-				int totalStarsEarned = UserDataManager.Instance.GetTotalStarsInLevels(0, 5);			
-				Debug.Log("Checking achievement");
-				Debug.Log("TotalStarts " + totalStarsEarned);
-				if (totalStarsEarned >= 15)
-					AchievementManager.Instance.ReportUnlockedAchievement(EAchivement.GET_3_STARS_FIRST_5_LEVELS);
-			}
-
 			// Index 14 is the fifteenth level, matching the achievement name.
 			if (currentLevelNumber == 14 && starsObtained == 3)
 				AchievementManager.Instance.ReportUnlockedAchievement(EAchivement.GET_3_STARS_LEVEL_15);
@@ -400,6 +393,16 @@ public class GameManager : MonoSingleton<GameManager>
 		// always saves 0 stars.
 		UserDataManager.Instance.SetLevelProgress(currentLevelNumber, starsObtained, 0f, player.score);
 		
+		// Checked on a win of any of the first five levels, after its result is saved, once at least
+		// five levels exist; 15 stars means three on each of five levels.
+		if (missionAccomplished && currentLevelNumber >= 0 && currentLevelNumber <= 4 && UserDataManager.Instance.GetLevelCount() >= 5) {
+			int totalStarsEarned = UserDataManager.Instance.GetTotalStarsInLevels(0, 5);
+			Debug.Log("Checking achievement");
+			Debug.Log("TotalStarts " + totalStarsEarned);
+			if (totalStarsEarned >= 15)
+				AchievementManager.Instance.ReportUnlockedAchievement(EAchivement.GET_3_STARS_FIRST_5_LEVELS);
+		}
+
 		AchievementManager.Instance.ReportScoreToLeaderboard(UserDataManager.Instance.GetTotalPlayerScore());
 
 		Dictionary<string, string> secondMapParams = new Dictionary<string, string>();

@@ -20,11 +20,10 @@ public class TimeObjective : ObjectiveBase {
 		if(objectiveActive == false){
 			return;
 		}
-		// Broadcasts every frame, including the last one where the value may be negative.
-		remainingMissionTime -= Time.deltaTime;
+		// Broadcasts every frame; the last one sends 0, never a negative time.
+		remainingMissionTime = Mathf.Max(remainingMissionTime - Time.deltaTime, 0);
 		EventManager<float>.Broadcast(GAME_EVENTS.INTERFACE_MISSION_TIMER_UPDATED, remainingMissionTime);
 		if(remainingMissionTime <= 0){
-			remainingMissionTime = 0;
 			// Deactivates first so that the end-of-game handling runs only once.
 			objectiveActive = false;
 			// Sends the player-killed event even when onObjectiveComplete is WIN_GAME.

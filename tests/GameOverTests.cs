@@ -175,7 +175,7 @@ public class GameOverTests : TestKit
 	[InlineData("Game 14", 20, "YOUR_ACHIEVEMENT_ID_15")]
 	public void AWinUnlocksItsAchievementAndPostsTheTotalScoreWhenSignedIn(string scene, int collected, string id)
 	{
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 4; i++) // Game 04 is the fifth level saved
 			UserDataManager.Instance.SetLevelProgress(i, 3, 0f, 100);
 		SignIn();
 		FB.Login("");

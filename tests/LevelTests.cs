@@ -120,8 +120,10 @@ public class LevelTests : TestKit
 		Assert.Null(GameObject.Find("GameOverPanel"));
 		EngineHost.Run(1.5f);
 		Assert.NotNull(GameObject.Find("MissionFailedGroup"));
+		Assert.Equal("00", Label("MillisecondsLabel"));
 	}
 
+	// Once won, later kills and the hero's death change nothing: one result, the won panel.
 	[Fact]
 	public void TheKillsLevelCountsDownToItsTargetAndIsWonThere()
 	{
@@ -141,6 +143,13 @@ public class LevelTests : TestKit
 		Assert.NotNull(GameObject.Find("MissionAccomplishedGroup"));
 		Assert.Equal("00", Label("EnemyKillCountLabel"));
 		Assert.NotEmpty(WaveManager.Instance.GetAliveEnemies());
+
+		WaveManager.Instance.GetAliveEnemies()[0].ApplyDamage(1000);
+		GameManager.player.ApplyDamage(1000);
+		EngineHost.Run(3f);
+		Assert.NotNull(GameObject.Find("MissionAccomplishedGroup"));
+		Assert.Equal("00", Label("EnemyKillCountLabel"));
+		Assert.Single(Log.Split('\n'), l => l.Contains("Event_User_Finished_Level8"));
 	}
 
 	static string Label(string name)

@@ -151,6 +151,7 @@ static class Level {
 		GameOverPanel over = hud.gameOverPanel = Panel<GameOverPanel>(root, false);
 		over.missionAccomplishedGroup = Make("MissionAccomplishedGroup", over.gameObject);
 		Buttons(over.missionAccomplishedGroup.transform, over, "NextButton:Next", "ReplayButton:Replay", "MenuButton:Menu", "ShareButton:Share");
+		over.starProgressBar = Add<UIProgressBar>("StarProgressBar", over.missionAccomplishedGroup);
 		over.missionFailedGroup = Make("MissionFailedGroup", over.gameObject);
 		GameObject cont = Buttons(over.missionFailedGroup.transform, over, "ReplayButton:Replay", "MenuButton:Menu", "ShareButton:Share", "ContinueButton:Continue");
 		over.continueButton = Collide(cont).AddComponent<UIButton>();
