@@ -134,7 +134,8 @@ public class CharacterBase : OptimizedGameObject
 	}
 
 	/// <summary>
-	/// Undoes the buff's stats and forgets it.
+	/// Undoes the buff's stats and forgets it. A supercharge sets the multipliers outright while a
+	/// buff runs, so none is left under its base of 1.
 	/// </summary>
 	protected virtual void RemoveBuff(string buffKey)
 	{
@@ -147,6 +148,10 @@ public class CharacterBase : OptimizedGameObject
 		{
 			ModifyCharaterStat(stat.Key, 1f / stat.Value);
 		}
+		movementSpeedMultiplier = Mathf.Max(movementSpeedMultiplier, 1f);
+		rateOfFireMultiplier = Mathf.Max(rateOfFireMultiplier, 1f);
+		bulletSpeedMultiplier = Mathf.Max(bulletSpeedMultiplier, 1f);
+		weaponDamageMultiplier = Mathf.Max(weaponDamageMultiplier, 1f);
 		buffDict.Remove(buffKey);
 	}
 

@@ -52,6 +52,9 @@ public class CombatTests : TestKit
 		EngineHost.Run(0.3f);
 
 		Assert.True(hero.cachedTransform.position.x > 0.3f && hero.cachedTransform.position.z > 0.3f);
+		Vector3 released = hero.cachedTransform.position;
+		EngineHost.Run(1f);
+		Assert.True(Vector3.Distance(released, hero.cachedTransform.position) < 0.1f);
 
 		Touch(1, 1000, 200, TouchPhase.Began);
 		Touch(1, 1000, 260, TouchPhase.Moved);

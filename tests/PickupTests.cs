@@ -140,7 +140,8 @@ public class PickupTests : TestKit
 	}
 
 	// Time slows to half and the hero's multipliers rise to 2 over three seconds; the yellow bar empties
-	// over thirty real seconds; then all goes back to 1 over three more.
+	// over thirty real seconds; then all goes back to 1 over three more. A power-up taken late in it
+	// ends after it without leaving its multiplier under 1.
 	[Fact]
 	public void TheSuperchargeEasesTimeAndMultipliersOverThreeSecondsEachWayAndEmptiesItsYellowBar()
 	{
@@ -159,6 +160,7 @@ public class PickupTests : TestKit
 
 		EngineHost.Run(11.9f);
 		Assert.Equal(0.5f, SubstanceBar.value, 1);
+		Hero.ApplyBuff(SpeedBuff());
 		EngineHost.Run(15.1f);
 
 		Assert.Contains("Substance Supercharge deactivated", Log);
@@ -168,5 +170,7 @@ public class PickupTests : TestKit
 		EngineHost.Run(3f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, Hero.bulletSpeedMultiplier);
+		EngineHost.Run(5f);
+		Assert.Equal(1f, Hero.movementSpeedMultiplier);
 	}
 }

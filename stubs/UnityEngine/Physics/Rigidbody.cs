@@ -8,8 +8,9 @@ namespace UnityEngine {
 		public bool useGravity = true;
 		Vector3 acceleration;
 
-		// An acceleration acts over the next step.
+		// An acceleration acts over the next step; a body that is disabled drops it.
 		public void AddForce(Vector3 force, ForceMode mode) { acceleration += force; }
+		void OnDisable() { acceleration = Vector3.zero; }
 
 		internal void Step(float dt) {
 			Vector3 a = acceleration;
