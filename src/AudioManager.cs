@@ -7,8 +7,32 @@ using System.Collections;
 /// </summary>
 public static class AudioManager
 {
-	public static float musicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.75f);
 	public static float sfxVolume = PlayerPrefs.GetFloat("SfxVolume", 1.0f);
+
+	static float storedMusicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.75f);
+
+	/// <summary>
+	/// Setting it also changes the music that is playing.
+	/// </summary>
+	public static float musicVolume
+	{
+		get { return storedMusicVolume; }
+		set
+		{
+			storedMusicVolume = value;
+			ApplyMusicVolume();
+		}
+	}
+
+	/// <summary>
+	/// The music on the main camera plays at the stored music volume.
+	/// </summary>
+	public static void ApplyMusicVolume()
+	{
+		Camera camera = Camera.main;
+		if (camera != null && camera.audio != null)
+			camera.audio.volume = storedMusicVolume;
+	}
 
 	public static void PlaySFX(string name, GameObject go)
 	{

@@ -41,6 +41,9 @@ public class GameCamera : OptimizedGameObject
 
 	void Start()
 	{
+		// The music playing on the camera takes the stored volume.
+		AudioManager.ApplyMusicVolume();
+
 		// GameManager.player would create the hero, so only a level may follow it.
 		WaveManager waveManager = GameManager.waveManager;
 		followPlayer = waveManager != null;

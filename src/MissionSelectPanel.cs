@@ -26,7 +26,7 @@ public class MissionSelectPanel : LevelSelectorPanelBase
             List<int> results = MonoSingleton<UserDataManager>.Instance.GetScoreValues(i * ROOMS_PER_MISSION, (i * ROOMS_PER_MISSION) + ROOMS_PER_MISSION);
 
             // First level is always unlocked
-            buttons[i].GetComponent<MissionButton>().SetInfo(textureList[i], i, 0, 0, i == 0);
+            buttons[i].GetComponent<MissionButton>().SetInfo(textureList[i], i, results[1], results[0], i == 0);
 
             totalScore += results[0];
             totalMedals += results[1];

@@ -20,27 +20,31 @@ public class DownloadTests : TestKit
 		}
 	}
 
-	// The session's download (at the menu's start) finds nothing; level 6 is then put on the web and the
-	// cache cleaned: the download runs again and level 6 comes in.
+	// The session's download (at the menu's start) finds nothing; level 6 and a level 7 that is no bundle
+	// are then put on the web and the cache cleaned: the download runs again, level 6 comes in, level 7 is
+	// an error and is not cached.
 	[Fact]
 	public void CleaningTheCacheDownloadsLevels5To14InTurnAndCachesWhatItGets()
 	{
-		string level6 = AdditionalContentDownloader.GetLevelDownloadURL(6);
+		string level6 = AdditionalContentDownloader.GetLevelDownloadURL(6), level7 = AdditionalContentDownloader.GetLevelDownloadURL(7);
 		Load("Main Menu");
 		RunUntil(() => Log.Split("Could not find").Length == 12);
 		string file = folder + new Uri(level6).Host + new Uri(level6).AbsolutePath;
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
 		File.WriteAllText(file, "UnityFS bundle");
+		File.WriteAllText(file.Replace("_06.", "_07."), "<html>Not Found</html>");
 
 		GameObject.Find("OptionsButton").SendMessage("OnClick");
 		EngineHost.Run(1f);
 		GameObject.Find("CleanCacheButton").SendMessage("OnClick");
-		RunUntil(() => Log.Split("Could not find").Length == 21);
+		RunUntil(() => Log.Split("Could not find").Length == 20);
 		EngineHost.Run(0.2f);
 
 		Assert.Contains("Download coroutine started", Log);
 		Assert.Equal(1f, PlayerPrefs.GetFloat(level6));
 		Assert.True(Caching.IsVersionCached(level6, 2));
+		Assert.Contains(level7 + " is not an asset bundle", Log);
+		Assert.False(Caching.IsVersionCached(level7, 2));
 		for (int i = 5; i < 15; i++)
 			Assert.Equal(i == 6 ? 1f : 0f, PlayerPrefs.GetFloat(AdditionalContentDownloader.GetLevelDownloadURL(i), -1f));
 		Assert.True(Log.IndexOf("DLC_ANDROID_05") < Log.IndexOf("DLC_ANDROID_14"));

@@ -81,8 +81,10 @@ public class MenuTests : TestKit
 	public void SettingsAreStoredAndReadBack()
 	{
 		Start();
+		AudioSource music = Camera.main.gameObject.AddComponent<AudioSource>();
 		Click("OptionsButton");
 		Click("MusicVolume");
+		Assert.Equal(0.625f, music.volume);
 		Click("SfxMolume");
 		Click("FbLoginToggle");
 		Click("LeaderboardButton");
@@ -100,6 +102,9 @@ public class MenuTests : TestKit
 		Assert.True(settings.fbLoginToggle.value && FB.IsLoggedIn);
 		Assert.False(settings.gameServiceToggle.value || Social.localUser.authenticated);
 		Assert.Contains("ShowLeaderboardUI", Log);
+		Load("StoryScene");
+		EngineHost.Step();
+		Assert.Equal(0.625f, Camera.main.audio.volume);
 	}
 
 	[Fact]
@@ -145,12 +150,14 @@ public class MenuTests : TestKit
 		AdditionalContentDownloader.Instance.StopDownload();
 		PlayerPrefs.SetFloat(AdditionalContentDownloader.GetLevelDownloadURL(7), 1f);
 		Click("OptionsButton");
+		Click("LanguageButton");
 		Click("CleanCacheButton");
 		Assert.Equal(0f, PlayerPrefs.GetFloat(AdditionalContentDownloader.GetLevelDownloadURL(7)));
 		Click("ResetButton");
 		Click("ResetYesButton");
 		Assert.Equal(0, UserDataManager.Instance.gameProgress.levelProgress[0].starsCollected);
 		Assert.False(gui.settingsPanel.resetConfirmationPanel.gameObject.activeSelf);
+		Assert.Equal("ES Idioma: Español", Language.CurrentLanguage() + " " + gui.settingsPanel.languageButton.GetComponentInChildren<UILabel>().text);
 	}
 
 	[Theory]

@@ -23,6 +23,8 @@ public class MissionTests : TestKit
 		MissionSelectPanel missions = (MissionSelectPanel)Gui.missionSelectPanel;
 		Assert.Equal("500", missions.totalScoreLabel.text);
 		Assert.Equal("2/45", missions.totalStarsLabel.text);
+		MissionButton first = missions.buttons[0].GetComponent<MissionButton>();
+		Assert.Equal("2/15 500", first.medalsLabel.text + " " + first.highScoreLabel.text);
 		Assert.Equal(new[] { false, true, true }, missions.buttons.ConvertAll(b => b.GetComponent<MissionButton>().lockSprite.gameObject.activeSelf));
 
 		Click("01");

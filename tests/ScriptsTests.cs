@@ -10,11 +10,16 @@ public class ScriptsTests : TestKit
 		EngineHost.Step();
 	}
 
+	// The image Post Image loads is on the web (this test's folder); a frame waits for its request.
 	[Fact]
 	public void EachTwitterTestButtonCallsTwitterSNSAndTheListenerLogsTheAnswer()
 	{
+		System.IO.Directory.CreateDirectory(folder + "www.neatplug.com/img");
+		System.IO.File.WriteAllText(folder + "www.neatplug.com/img/neatplug-app-icon.png", "image");
 		Load("Twitter Test");
 		ClickGUI("Login");
+		ClickGUI("Post Image");
+		EngineHost.Step();
 		ClickGUI("Post Message (Without Link)");
 		ClickGUI("Post Message (With Link)");
 		ClickGUI("Post ScreenShot");
@@ -28,7 +33,7 @@ public class ScriptsTests : TestKit
 
 		// The listener's lines, the answer to "Is User Logged In?" and the quit; not the stand-in's own lines.
 		string[] lines = Log.Replace("TwitterSNSListener - ", "").Split('\n').Where(l => l.Contains("Fired.") || l.Contains("IsUserLoggedIn") || l.StartsWith("Application")).ToArray();
-		Assert.Equal(new[] { "OnUserLoggedIn() Fired.", "OnMessagePosted() Fired.", "OnMessagePosted() Fired.", "OnScreenShotPosted() Fired.",
+		Assert.Equal(new[] { "OnUserLoggedIn() Fired.", "OnImagePosted() Fired.", "OnMessagePosted() Fired.", "OnMessagePosted() Fired.", "OnScreenShotPosted() Fired.",
 			"OnUserFollowed() Fired. userScreenName: neatplug", "OnUserLoggedOut() Fired.", "TwitterSNS.Instance().IsUserLoggedIn(): False",
 			"OnFailedToPostMessage() Fired. Error: user not logged in", "Application.Quit" }, lines);
 	}

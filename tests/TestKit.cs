@@ -44,6 +44,7 @@ public abstract class TestKit : IDisposable
 		EngineHost.Reset();
 		MessengerInternal.eventTable.Clear();
 		EngineHost.PrefsPath = prefsPath;
+		AudioManager.musicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.75f); // read at the game's start
 		EngineHost.WebRoot = new Uri(folder).AbsoluteUri; // the web: files here, never the internet
 		Program.Register();
 	}

@@ -1,8 +1,9 @@
 // Stand-in for the game's localization package (Language, LanguageCode): real lookup in the language files.
 // Files: Languages/<CODE>.txt next to the running assembly (AppContext.BaseDirectory), one per language
 // (EN.txt, ES.txt, ...), UTF-8, one entry a line: KEY=text (split at the first '='; "\n" in the text is a
-// line break; empty lines and lines starting with '#' are skipped). The chosen language is kept in
-// PlayerPrefs under "Language" (default EN). A key with no text gives the key itself.
+// line break; empty lines and lines starting with '#' are skipped). The chosen language is read from
+// PlayerPrefs under "Language" (default EN) once a session (EngineHost.Reset starts the next one), kept for
+// the session and saved there on a switch. A key with no text gives the key itself.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,17 +14,23 @@ public enum LanguageCode { EN, ES, FR, PT, DE }
 public static class Language {
 	const string PrefsKey = "Language";
 	static LanguageCode loaded;
+	static LanguageCode? chosen;
 	static Dictionary<string, string> texts;
 
 	public static LanguageCode CurrentLanguage() {
 		LanguageCode code;
-		return Enum.TryParse(PlayerPrefs.GetString(PrefsKey, "EN"), true, out code) && Enum.IsDefined(typeof(LanguageCode), code) ? code : LanguageCode.EN;
+		if (chosen == null)
+			chosen = Enum.TryParse(PlayerPrefs.GetString(PrefsKey, "EN"), true, out code) && Enum.IsDefined(typeof(LanguageCode), code) ? code : LanguageCode.EN;
+		return chosen.Value;
 	}
+
+	internal static void EndSession() { chosen = null; }
 
 	// Switches by code name ("ES"); an unknown name leaves the language as it is.
 	public static void SwitchLanguage(string code) {
 		LanguageCode c;
 		if (!Enum.TryParse(code, true, out c) || !Enum.IsDefined(typeof(LanguageCode), c)) return;
+		chosen = c;
 		PlayerPrefs.SetString(PrefsKey, c.ToString());
 		PlayerPrefs.Save();
 	}

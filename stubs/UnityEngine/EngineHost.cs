@@ -64,6 +64,7 @@ namespace UnityEngine {
 		}
 
 		public static void Step(float deltaTime = 1f / 30f) {
+			WWW.AwaitPending(deltaTime);
 			Time.frameCount++;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			time += Time.deltaTime;
@@ -237,6 +238,7 @@ namespace UnityEngine {
 			Time.frameCount = 0;
 			Input.Clear();
 			PlayerPrefs.ClearMemory();
+			Language.EndSession();
 			Application.loadedLevelName = "";
 			Application.targetFrameRate = -1;
 			Random.seed = 0;

@@ -1,8 +1,10 @@
 // Stand-in for Unity's WWW, Caching and AssetBundle (UnityEngine): a real HttpClient request in the background
-// (15 s timeout; to EngineHost.WebRoot when the host sets one) that coroutines wait on through isDone; a download
-// cache in a folder under the temp dir; a bundle gives no objects (its contents cannot be read outside Unity).
+// (15 s timeout; to EngineHost.WebRoot when the host sets one) that coroutines wait on through isDone; while one
+// is pending each frame lasts its real length, as in Unity; a download cache in a folder under the temp dir, for
+// bundles only (other data is an error); a bundle gives no objects (its contents cannot be read outside Unity).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Security.Cryptography;
@@ -13,6 +15,7 @@ using System.Threading.Tasks;
 namespace UnityEngine {
 	public class WWW : IDisposable {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
+		static readonly List<Task> pending = new List<Task>();
 		readonly string m_Url;
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
@@ -24,11 +27,21 @@ namespace UnityEngine {
 		// A POST when postData is given, else a GET; headers are name/value pairs.
 		public WWW(string url, byte[] postData, Hashtable headers) {
 			m_Url = url;
-			Task.Run(() => Fetch(postData, headers, null));
+			Track(Task.Run(() => Fetch(postData, headers, null)));
 		}
 		WWW(string url, string cacheFile) {
 			m_Url = url;
-			Task.Run(() => Fetch(null, null, cacheFile));
+			Track(Task.Run(() => Fetch(null, null, cacheFile)));
+		}
+
+		static void Track(Task request) { lock (pending) pending.Add(request); }
+
+		// Host hook, not Unity's API: the engine calls it at each frame's start, which waits up to the frame's real
+		// length for the pending requests, so an answer from this machine comes within the frames that follow.
+		internal static void AwaitPending(float seconds) {
+			Task[] requests;
+			lock (pending) { pending.RemoveAll(t => t.IsCompleted); requests = pending.ToArray(); }
+			if (requests.Length > 0) Task.WaitAll(requests, TimeSpan.FromSeconds(seconds));
 		}
 
 		// From the cache when this url and version were downloaded before, else downloaded and cached.
@@ -59,6 +72,7 @@ namespace UnityEngine {
 						if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 					}
 				}
+				if (m_Error == null && cacheFile != null && !AssetBundle.IsBundle(m_Bytes)) m_Error = "The data at " + m_Url + " is not an asset bundle";
 				if (m_Error == null && cacheFile != null) {
 					Directory.CreateDirectory(Path.GetDirectoryName(cacheFile));
 					File.WriteAllBytes(cacheFile, m_Bytes);
