@@ -36,10 +36,12 @@ public class PickupTests : TestKit
 		return GameObject.Find(name + "(Clone)");
 	}
 
+	// Every kill drops a skull here; the skull pulled in and taken comes back from the pool at rest.
 	[Fact]
 	public void TheHeroTakesEachPickupByWalkingOntoIt()
 	{
 		Start("Game 03");
+		ScorePickupManager.Instance.GenerateDropChanceList(3, 1f);
 		WalkOnto(Lying("SubstancePack"));
 		Assert.Equal(1, Hero.substancePacksCollected);
 		Assert.Equal(0.1f, SubstanceBar.value, 3);
@@ -69,6 +71,14 @@ public class PickupTests : TestKit
 		Assert.Equal("WEAPONS_M14", Hero.currentWeapon.aliasKey);
 		Assert.Equal(1, PlayerPrefs.GetInt("COLLECT_100_SUBSTANCE"));
 		Assert.Equal(1, PlayerPrefs.GetInt("COLLECT_500_SKULLS"));
+
+		Hero.transform.position = new Vector3(0f, 0f, 30f);
+		WaveManager.Instance.GetAliveEnemies()[0].ApplyDamage(1000);
+		EngineHost.Step();
+		Assert.Same(skull, Lying("Skull"));
+		Vector3 spawned = skull.transform.position;
+		EngineHost.Run(1f);
+		Assert.Equal(spawned.x, skull.transform.position.x, 2);
 	}
 
 	[Fact]

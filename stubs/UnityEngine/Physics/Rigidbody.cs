@@ -8,9 +8,10 @@ namespace UnityEngine {
 		public bool useGravity = true;
 		Vector3 acceleration;
 
-		// An acceleration acts over the next step; a body that is disabled drops it.
+		// An acceleration acts over the next step; a body that was disabled drops what was queued before or
+		// while it was (a pooled object comes back at rest).
 		public void AddForce(Vector3 force, ForceMode mode) { acceleration += force; }
-		void OnDisable() { acceleration = Vector3.zero; }
+		void OnEnable() { acceleration = Vector3.zero; }
 
 		internal void Step(float dt) {
 			Vector3 a = acceleration;
