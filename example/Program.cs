@@ -106,6 +106,9 @@ public static class Program {
 			Console.WriteLine("power-up " + p.name + ": " + p.foreground.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
 		foreach (OffScreenIndicator i in UnityEngine.Object.FindObjectsOfType<OffScreenIndicator>())
 			Console.WriteLine("arrow " + i.name + ": " + i.GetComponent<UISprite>().color + " at " + i.transform.localPosition);
+		AudioSource music = Camera.main != null ? Camera.main.audio : null;
+		if (music != null && music.isPlaying)
+			Console.WriteLine("music " + music.clip.name + ": " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
 	}
 
 	static void Prefs() {

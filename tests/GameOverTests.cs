@@ -92,7 +92,7 @@ public class GameOverTests : TestKit
 	[Theory]
 	[InlineData(1, 0)]
 	[InlineData(3, 9000)]
-	public void AWonLevelKeepsTheHighScoreSavesTheBestProgressAndOffersTheBuyPromptAfterThreeSeconds(int stars, int highScore)
+	public void AWonLevelKeepsTheHighScoreSavesTheBestProgressAndFadesTheMusicOutAndOffersTheBuyPromptAfterThreeSeconds(int stars, int highScore)
 	{
 		UserDataManager.Instance.SetLevelProgress(1, stars, 0f, highScore);
 		Play("Game 01");
@@ -107,7 +107,11 @@ public class GameOverTests : TestKit
 		Assert.Equal(1, PlayerPrefs.GetInt("RateAppLevelsWon"));
 		Assert.Equal(80f, PlayerPrefs.GetFloat("AdChance"));
 
-		EngineHost.Run(2.9f);
+		AudioSource music = Camera.main.audio;
+		EngineHost.Run(1f);
+		Assert.True(music.isPlaying && music.volume < 0.75f);
+		EngineHost.Run(1.9f);
+		Assert.False(music.isPlaying);
 		Assert.Null(GameObject.Find("ConfirmationDialoguePanel"));
 		EngineHost.Run(0.2f);
 		Assert.NotNull(GameObject.Find("ConfirmationDialoguePanel"));

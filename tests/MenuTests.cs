@@ -81,7 +81,7 @@ public class MenuTests : TestKit
 	public void SettingsAreStoredAndReadBack()
 	{
 		Start();
-		AudioSource music = Camera.main.gameObject.AddComponent<AudioSource>();
+		AudioSource music = Camera.main.audio;
 		Click("OptionsButton");
 		Click("MusicVolume");
 		Assert.Equal(0.625f, music.volume);

@@ -1,6 +1,7 @@
 // Example host: every "Game NN" scene (00 to 14) as the editor holds it: the level's waves
-// (LevelSpawnData) and objective, spawn points, the "Hero Locator", the camera, the managers and
-// their pools, the input, and the HUD with every panel wired; "Game 00" shows the tutorial.
+// (LevelSpawnData) and objective, spawn points, the "Hero Locator", the camera playing the level
+// music, the managers and their pools, the input, and the HUD with every panel wired; "Game 00"
+// shows the tutorial.
 // Objects a player clicks: PauseButton, SwapWeaponButton (HUD); ResumeButton, ReplayButton,
 // ExitButton (pause); TutorialContinueButton, SkipButton (tutorial); NextButton, ReplayButton,
 // MenuButton, ShareButton, ContinueButton (game over); BuyNowButton, NotNowButton (buy prompt);
@@ -22,7 +23,7 @@ static class Level {
 		Services(typeof(UserDataManager), typeof(FacebookService), typeof(GooglePlayService), typeof(AchievementManager),
 			typeof(TwitterService), typeof(ReviewAppManager));
 		Prefabs.RegisterSounds();
-		Make("Main Camera", null, typeof(Camera), typeof(AudioListener), typeof(GameCamera)).tag = "MainCamera";
+		MainCamera("LevelMusic");
 		Make("Hero Locator", null);
 		Make("GameManager", null, typeof(GameManager));
 		Fill(Add<PoolManager>("PoolManager", null));
@@ -152,7 +153,12 @@ static class Level {
 		over.missionAccomplishedGroup = Make("MissionAccomplishedGroup", over.gameObject);
 		Buttons(over.missionAccomplishedGroup.transform, over, "NextButton:Next", "ReplayButton:Replay", "MenuButton:Menu", "ShareButton:Share");
 		over.starProgressBar = Add<UIProgressBar>("StarProgressBar", over.missionAccomplishedGroup);
+		over.scoreValueAccomplishedLabel = Add<UILabel>("ScoreValueAccomplishedLabel", over.missionAccomplishedGroup);
+		over.highScoreAccomplishedValueLabel = Add<UILabel>("HighScoreAccomplishedValueLabel", over.missionAccomplishedGroup);
 		over.missionFailedGroup = Make("MissionFailedGroup", over.gameObject);
+		over.scoreValueFailedLabel = Add<UILabel>("ScoreValueFailedLabel", over.missionFailedGroup);
+		over.highScoreFailedValueLabel = Add<UILabel>("HighScoreFailedValueLabel", over.missionFailedGroup);
+		over.continueSubstanceCountLabel = Add<UILabel>("ContinueSubstanceCountLabel", over.missionFailedGroup);
 		GameObject cont = Buttons(over.missionFailedGroup.transform, over, "ReplayButton:Replay", "MenuButton:Menu", "ShareButton:Share", "ContinueButton:Continue");
 		over.continueButton = Collide(cont).AddComponent<UIButton>();
 		over.continueLabel = Add<UILabel>("Label", cont);

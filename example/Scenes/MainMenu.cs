@@ -1,5 +1,5 @@
-// Example host: the "Main Menu" scene as the editor holds it: the camera, the NGUI root with the
-// GUIManager and every menu panel wired, and the services the menu calls.
+// Example host: the "Main Menu" scene as the editor holds it: the camera playing the menu music,
+// the NGUI root with the GUIManager and every menu panel wired, and the services the menu calls.
 using System.Collections.Generic;
 using UnityEngine;
 using static SceneKit;
@@ -10,7 +10,7 @@ static class MainMenu {
 		Services(typeof(UserDataManager), typeof(FacebookService), typeof(GooglePlayService), typeof(AchievementManager),
 			typeof(ChartboostService), typeof(AdColonyService), typeof(MobileAppTrackingService),
 			typeof(AdditionalContentDownloader), typeof(TwitterService), typeof(FlurryCustomSessionDataLogs));
-		Make("Main Camera", null, typeof(Camera), typeof(AudioListener), typeof(GameCamera)).tag = "MainCamera";
+		MainCamera("MenuMusic");
 		GameObject root = Make("UI Root", null, typeof(UIRoot));
 		Make("Camera", root, typeof(Camera), typeof(UICamera));
 		GUIManager gui = Add<GUIManager>("GUIManager", root);

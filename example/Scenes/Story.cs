@@ -6,12 +6,7 @@ using static SceneKit;
 
 static class Story {
 	public static void Build() {
-		GameObject cam = Make("Main Camera", null, typeof(Camera), typeof(AudioListener), typeof(GameCamera), typeof(AudioSource));
-		cam.tag = "MainCamera";
-		AudioSource music = cam.GetComponent<AudioSource>();
-		music.clip = new AudioClip("StoryMusic", 120f);
-		music.loop = true;
-		music.Play();
+		MainCamera("StoryMusic");
 		GameObject root = Make("UI Root", null, typeof(UIRoot));
 		Make("Camera", root, typeof(Camera), typeof(UICamera));
 		StoryPanel story = Panel<StoryPanel>(root, true);
