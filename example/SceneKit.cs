@@ -18,14 +18,13 @@ static class SceneKit {
 	}
 
 	// The scene's "Main Camera", playing its music looped (a blank clip of the given name).
-	public static GameObject MainCamera(string music) {
+	public static void MainCamera(string music) {
 		GameObject cam = Make("Main Camera", null, typeof(Camera), typeof(AudioListener), typeof(GameCamera), typeof(AudioSource));
 		cam.tag = "MainCamera";
 		AudioSource source = cam.GetComponent<AudioSource>();
 		source.clip = new AudioClip(music, 120f);
 		source.loop = true;
 		source.Play();
-		return cam;
 	}
 
 	public static T Add<T>(string name, GameObject parent) where T : Component {
