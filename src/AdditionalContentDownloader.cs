@@ -11,6 +11,10 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	private static uint[] crciOS = {0,0,0,0,0,821372067,3527684166,74989346,1110919096,2309752740,2539440541,1935369934,980182050,3668465573,764171932};
 	private static uint[] crcANDROID = {0,0,0,0,0,392458560,2750168710,3704432993,1857693531,2729455104,460195718,591117015,1728703365,3401123634,3278444745};
 	
+	// Each level's bundle stays loaded once downloaded, until the same level is downloaded again.
+	private AssetBundle[] loadedBundles = new AssetBundle[15];
+	private WWW download;
+	
 	public override void Init ()
 	{
 		DontDestroyOnLoad(gameObject);
@@ -44,6 +48,9 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	public void StopDownload()
 	{
 		StopAllCoroutines();
+		// The request the halted coroutine waited on is let go too.
+		if (download != null)
+			download.Dispose();
 	}
 	
 	IEnumerator DownloadCoroutine()
@@ -68,9 +75,14 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	{
 		uint crc = crcANDROID[crcIndex];
 		
+	    // A bundle still loaded from an earlier download of this level could not be loaded again.
+	    if (loadedBundles[crcIndex] != null)
+	        loadedBundles[crcIndex].Unload(false);
+	
 	    // With the same URL and version 2, a bundle already in the cache is loaded from there
 	    // rather than downloaded again.
 	    WWW www = WWW.LoadFromCacheOrDownload(url, version, crc);
+	    download = www;
 		
 	    while (!www.isDone)
 	    {
@@ -91,6 +103,7 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	
 	    AssetBundle bundle = www.assetBundle;
 	    bundle.LoadAll();
+	    loadedBundles[crcIndex] = bundle;
 	    PlayerPrefs.SetFloat(GetLevelDownloadURL(crcIndex), 1.0f);
 	    www.Dispose();
 	}

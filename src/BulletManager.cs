@@ -64,13 +64,15 @@ public class BulletManager : MonoSingleton<BulletManager> {
 	
 	/// <summary>
 	/// Casts from the previous position to the current one, so a fast bullet cannot pass through a
-	/// collider between frames. Every hit on the segment is handled, so one bullet can strike
-	/// several targets in one step.
+	/// collider between frames. The hits on the segment are handled nearest first, up to the first
+	/// wall, so nothing behind a wall is struck.
 	/// </summary>
 	private void CheckBulletCollisions(Bullet bullet) {
 		float distance = Vector3.Distance(bullet.lastPosition, bullet.cachedTransform.position);
 		Vector3 direction = bullet.cachedTransform.position - bullet.lastPosition;
 		RaycastHit[] hits = Physics.RaycastAll(bullet.lastPosition, direction, distance);
+		// RaycastAll gives its hits in no set order.
+		System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 		for(int i=0; i<hits.Length; i++) {
 			// Skips only the shooter's own root object; colliders on its child objects are still
 			// hit.
@@ -84,6 +86,7 @@ public class BulletManager : MonoSingleton<BulletManager> {
 				else if(hits[i].collider.CompareTag("Wall") || hits[i].collider.CompareTag("BlockBullets")) {
 					// Ends the bullet's flight so Update despawns it next frame.
 					bullet.distanceTravelled = bullet.maxDistance;
+					break;
 				}
 			}
 		}

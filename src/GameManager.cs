@@ -197,11 +197,14 @@ public class GameManager : MonoSingleton<GameManager>
 
 	/// <summary>
 	/// Called by iTween each frame with the packed vector; one y value drives all four player
-	/// multipliers so they stay equal.
+	/// multipliers so they stay equal. While paused the time scale is kept for UnPauseGame.
 	/// </summary>
 	void OnValueChange(Vector3 valuesToChange)
 	{
-		Time.timeScale = valuesToChange.x;
+		if (paused)
+			savedTimeScale = valuesToChange.x;
+		else
+			Time.timeScale = valuesToChange.x;
 		player.bulletSpeedMultiplier = valuesToChange.y;
 		player.movementSpeedMultiplier = valuesToChange.y;
 		player.rateOfFireMultiplier = valuesToChange.y;

@@ -60,7 +60,7 @@ public class LevelIntroWaveCounterToggle : MonoBehaviour
     {
         //SET THE INITIAL VALUES
         animationOptions.Clear();        
-        animationOptions.Add("scale", 0f);
+        animationOptions.Add("scale", Vector3.zero);
         animationOptions.Add("time", 1.5f);
         animationOptions.Add("delay", delay);
         animationOptions.Add("oncomplete", "DestroyAfterAnimation");
@@ -68,7 +68,7 @@ public class LevelIntroWaveCounterToggle : MonoBehaviour
         animationOptions.Add("easetype", iTween.EaseType.linear);
         
         // Both tweens share the hashtable, so each call clears it before adding options.
-        iTween.ScaleFrom(gameObject, animationOptions);
+        iTween.ScaleTo(gameObject, animationOptions);
     }
 
     public void SetColorProgress()

@@ -148,8 +148,8 @@ public class MainMenuPanel : GUIPanelBase
     {
         FlurryAnalytics.Instance().LogEvent("Message_Share_SMS_Game");
 
-        // The recipient is left empty so the SMS app asks for one.
-        Application.OpenURL(string.Format("sms:{0}?body={1}", string.Empty, Language.Get("MAIN_MENU_SHARE_SMS")));
+        // The recipient is left empty so the SMS app asks for one; the body is escaped for the URL.
+        Application.OpenURL(string.Format("sms:{0}?body={1}", string.Empty, System.Uri.EscapeDataString(Language.Get("MAIN_MENU_SHARE_SMS"))));
     }
 
     public void ShareTwitter()

@@ -108,11 +108,11 @@ public class OffScreenIndicator : MonoBehaviour
     {
         rawPosition = newRawPosition;
 
-        // A point behind the camera has negative z and projects mirrored, so it is negated to
-        // point the arrow the right way.
+        // A point behind the camera has negative z and projects mirrored through the screen
+        // centre, so it is mirrored back through the centre to point the arrow the right way.
         if (rawPosition.z < 0)
         {
-            rawPosition *= -1;
+            rawPosition = screenAdjustment * 2 - rawPosition;
         }
 
         screenPosition = rawPosition - screenAdjustment;

@@ -49,9 +49,9 @@ public class ShareScorePanel : GUIPanelBase
 	public void ShareSMS()
 	{
 		// The recipient is left empty so the player picks one. The level is shown 1-based:
-		// currentLevelNumber 0 appears as level 1.
+		// currentLevelNumber 0 appears as level 1. The body is escaped for the URL.
 		Application.OpenURL("sms:" + "" + "?body=" + 
-			string.Format(Language.Get("SHARE_SMS_MESSAGE"), GameManager.player.score, GameManager.currentLevelNumber + 1));
+			System.Uri.EscapeDataString(string.Format(Language.Get("SHARE_SMS_MESSAGE"), GameManager.player.score, GameManager.currentLevelNumber + 1)));
         FlurryAnalytics.Instance().LogEvent("Message_Share_SMS_Score", new string[] { "PlayerScore:" + GameManager.player.score.ToString() });
 	}
 //-------------------------------------------------------------------------------

@@ -219,11 +219,11 @@ public class UserDataManager : MonoSingleton<UserDataManager>
     }
 
     /// <summary>
-    /// Goes through SetLevelProgress, so the fresh entry is saved at once, with a bestTime of 0.
+    /// Goes through SetLevelProgress, so the fresh entry is saved at once, with no best time yet.
     /// </summary>
     void CreateFirstLevelEntry()
     {
         gameProgress = new GameProgress();
-        SetLevelProgress(0, 0, 0, 0);
+        SetLevelProgress(0, 0, float.MaxValue, 0);
     }
 }

@@ -31,13 +31,13 @@ public class WaveCounterToggle : MonoBehaviour {
 	public void AnimateOut(float delay)
 	{
 		animationOptions.Clear();
-		animationOptions.Add("scale", 0.0f);
+		animationOptions.Add("scale", Vector3.zero);
 		animationOptions.Add("time", 1.5f);
 		animationOptions.Add("delay", delay);
 		animationOptions.Add("oncomplete", "DestroyAfterAnimation");
 		animationOptions.Add("oncompetetarget", gameObject);
 		animationOptions.Add("easetype", iTween.EaseType.easeInBack);
-		iTween.ScaleFrom(gameObject, animationOptions);
+		iTween.ScaleTo(gameObject, animationOptions);
 	}
 	
 	public void SetColorProgress()

@@ -194,15 +194,18 @@ public class CombatTests : TestKit
 		Assert.Equal(17, glock.GetBullets());
 	}
 
+	// At ten times the speed a bullet's step crosses the wall and the enemy behind it at once.
 	[Theory]
-	[InlineData(false, 10)]
-	[InlineData(true, 20)]
-	public void ABulletHitsTheEnemyOnItsPathUnlessAWallStopsIt(bool wall, int energyLeft)
+	[InlineData(false, 1f, 10)]
+	[InlineData(true, 1f, 20)]
+	[InlineData(true, 10f, 20)]
+	public void ABulletHitsTheEnemyOnItsPathUnlessAWallStopsIt(bool wall, float bulletSpeed, int energyLeft)
 	{
 		Start("Game 01");
 		EnemyBase enemy = Enemy(45f, 8f);
 		if (wall)
 			Wall(new Vector3(3f, 0f, 3f));
+		hero.bulletSpeedMultiplier = bulletSpeed;
 		hero.SetControlDirection(1, 0f, 1f);
 		hero.SetControlEnabled(1, true);
 		EngineHost.Run(0.7f);

@@ -20,24 +20,24 @@ public class DownloadTests : TestKit
 		}
 	}
 
-	// The session's download (at the menu's start) finds nothing; level 6 and a level 7 that is no bundle
-	// are then put on the web and the cache cleaned: the download runs again, level 6 comes in, level 7 is
-	// an error and is not cached.
+	// The session's download (at the menu's start) finds level 6 alone; a level 7 that is no bundle is
+	// then put on the web and the cache cleaned: the download runs again, level 6 comes in again, level 7
+	// is an error and is not cached.
 	[Fact]
 	public void CleaningTheCacheDownloadsLevels5To14InTurnAndCachesWhatItGets()
 	{
 		string level6 = AdditionalContentDownloader.GetLevelDownloadURL(6), level7 = AdditionalContentDownloader.GetLevelDownloadURL(7);
-		Load("Main Menu");
-		RunUntil(() => Log.Split("Could not find").Length == 12);
 		string file = folder + new Uri(level6).Host + new Uri(level6).AbsolutePath;
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
 		File.WriteAllText(file, "UnityFS bundle");
+		Load("Main Menu");
+		RunUntil(() => Log.Split("Could not find").Length == 11);
 		File.WriteAllText(file.Replace("_06.", "_07."), "<html>Not Found</html>");
 
 		GameObject.Find("OptionsButton").SendMessage("OnClick");
 		EngineHost.Run(1f);
 		GameObject.Find("CleanCacheButton").SendMessage("OnClick");
-		RunUntil(() => Log.Split("Could not find").Length == 20);
+		RunUntil(() => Log.Split("Could not find").Length == 19);
 		EngineHost.Run(0.2f);
 
 		Assert.Contains("Download coroutine started", Log);
@@ -67,9 +67,9 @@ public class DownloadTests : TestKit
 		EngineHost.WebRoot = "http://127.0.0.1:" + port + "/";
 		var got = server.GetContextAsync();
 		Load("Main Menu");
-		AdditionalContentDownloader.Instance.StopDownload(); // the session's first level is asked for, no more
+		AdditionalContentDownloader.Instance.StopDownload(); // the session's first level is let go, no more asked for
 		HttpListenerRequest request = null;
-		for (int served = 0; served < 2; served++) { // that level (not there) and the S3 file, in either order
+		while (request == null) { // the S3 file, and that level (not there) if its request got out first
 			RunUntil(() => got.IsCompleted);
 			HttpListenerResponse response = got.Result.Response;
 			if (got.Result.Request.Url.AbsolutePath.Contains("DLC_"))

@@ -69,6 +69,22 @@ public class GameOverTests : TestKit
 		Assert.Null(GameObject.Find("PausePanel"));
 	}
 
+	// The supercharge's slowdown runs in real time: a pause in it keeps time still, and resuming takes
+	// up the slowdown where it has come to.
+	[Fact]
+	public void APauseDuringTheSuperchargesSlowdownKeepsTimeStill()
+	{
+		Play("Game 03");
+		GameManager.player.CollectSubstance(10);
+		EngineHost.Run(1f);
+		Click("PauseButton");
+		EngineHost.Run(1f);
+		Assert.Equal(0f, Time.timeScale);
+
+		Click("ResumeButton");
+		Assert.InRange(Time.timeScale, 0.5f, 0.7f);
+	}
+
 	[Theory]
 	[InlineData("Game 03", null, "ReplayButton", "Game 03")]
 	[InlineData("Game 03", null, "ExitButton", "Main Menu")]
@@ -233,6 +249,6 @@ public class GameOverTests : TestKit
 		Assert.Null(GameObject.Find("LoaderSprite"));
 
 		Click("SMSShareButton");
-		Assert.Contains("Application.OpenURL: sms:?body=I scored 70 points on level 4.", Log);
+		Assert.Contains("Application.OpenURL: sms:?body=I%20scored%2070%20points%20on%20level%204.%20Can%20you%20beat%20me%3F\n", Log);
 	}
 }

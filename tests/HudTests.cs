@@ -113,6 +113,9 @@ public class HudTests : TestKit
 			UISprite arrow = GameObject.Find("OffScreenIndicator" + (i + 1)).GetComponent<UISprite>();
 			Assert.Equal(greens[i], arrow.color.g, 2);
 			Assert.Equal(0.5f, arrow.alpha);
+			// Down the screen, whether in front of the camera or behind it.
+			Assert.Equal(0f, arrow.transform.localPosition.x, 1);
+			Assert.Equal(270f, arrow.transform.eulerAngles.z, 1);
 		}
 
 		foreach (EnemyBase enemy in enemies.ToArray())

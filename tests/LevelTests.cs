@@ -16,6 +16,8 @@ public class LevelTests : TestKit
 		Assert.Equal(Language.Get("LEVELS_DEFAULT_NAME"), Label("LevelNameLabel"));
 		Assert.Equal("2 " + Language.Get("GAMEPLAY_WAVE_PLURAL"), Label("WaveCountLabel"));
 		Assert.Equal(0, WaveManager.Instance.GetCurrentWave());
+		// The wave toggles shrink out at the end: the intro's from 3.5 s, the wave's from 3 s after it shows.
+		Assert.InRange(Object.FindObjectOfType<LevelIntroWaveCounterToggle>().transform.localScale.x, 0.1f, 0.9f);
 
 		EngineHost.Run(IntroSeconds - 4f);
 
@@ -23,6 +25,8 @@ public class LevelTests : TestKit
 		Assert.Null(GameObject.Find("TutorialPanel"));
 		Assert.Equal(1, WaveManager.Instance.GetCurrentWave());
 		Assert.Equal(Language.Get("GAMEPLAY_WAVE") + " 1", Label("WaveLabel"));
+		EngineHost.Run(3.35f);
+		Assert.InRange(Object.FindObjectOfType<WaveCounterToggle>().transform.localScale.x, 0.1f, 0.9f);
 	}
 
 	[Theory]

@@ -8,6 +8,7 @@ public class ProgressTests : TestKit
 	[Fact]
 	public void KeepsTheBestOfEachFieldAndLoadsItBackFromTheSavedPrefs()
 	{
+		UserDataManager.Instance.SetLevelProgress(0, 1, 25f, 100); // the first level's entry is made at the first start
 		UserDataManager.Instance.SetLevelProgress(1, 2, 40.5f, 900);
 		UserDataManager.Instance.SetLevelProgress(1, 3, 52f, 700);
 		PlayerPrefs.Save();
@@ -18,6 +19,7 @@ public class ProgressTests : TestKit
 		Assert.Equal(3, level.starsCollected);
 		Assert.Equal(40.5f, level.bestTime);
 		Assert.Equal(900, level.highScore);
+		Assert.Equal(25f, UserDataManager.Instance.gameProgress.levelProgress[0].bestTime);
 	}
 
 	[Fact]

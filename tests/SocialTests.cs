@@ -64,7 +64,7 @@ public class SocialTests : TestKit
 		Start();
 		Click("SMSShareButton");
 		Click("TwitterShareButton");
-		Assert.Contains("Application.OpenURL: sms:?body=Try this shooter game on your phone!", Log);
+		Assert.Contains("Application.OpenURL: sms:?body=Try%20this%20shooter%20game%20on%20your%20phone%21\n", Log);
 		Assert.Contains("TwitterSNS.PostMessage: I'm playing this shooter game", Log);
 		Assert.Contains(SERVICE_RESULTS.SUCCESSFUL, results);
 		Assert.DoesNotContain(SERVICE_RESULTS.FAILED, results);

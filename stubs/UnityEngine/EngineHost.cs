@@ -238,6 +238,7 @@ namespace UnityEngine {
 			Time.frameCount = 0;
 			Input.Clear();
 			PlayerPrefs.ClearMemory();
+			AssetBundle.loaded.Clear();
 			Language.EndSession();
 			Application.loadedLevelName = "";
 			Application.targetFrameRate = -1;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's WWW, Caching and AssetBundle (UnityEngine): a real HttpClient request in the background
 // (15 s timeout; to EngineHost.WebRoot when the host sets one) that coroutines wait on through isDone; while one
 // is pending each frame lasts its real length, as in Unity; a download cache in a folder under the temp dir, for
-// bundles only (other data is an error); a bundle gives no objects (its contents cannot be read outside Unity).
+// bundles only (other data is an error); a bundle gives no objects (its contents cannot be read outside Unity), and
+// as in Unity a bundle stays loaded until it is unloaded: the same one cannot be loaded twice.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,10 +97,17 @@ namespace UnityEngine {
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		// A bundle when the download is one (Unity's "UnityWeb"/"UnityRaw"/"UnityFS" header), else null.
+		// A bundle when the download is one (Unity's "UnityWeb"/"UnityRaw"/"UnityFS" header), else null; null with an
+		// error logged while the bundle from the same url is still loaded.
 		public AssetBundle assetBundle {
 			get {
-				if (m_Bundle == null && done && m_Error == null && AssetBundle.IsBundle(m_Bytes)) m_Bundle = new AssetBundle();
+				if (m_Bundle == null && done && m_Error == null && AssetBundle.IsBundle(m_Bytes)) {
+					if (!AssetBundle.loaded.Add(m_Url)) {
+						Debug.LogError("The AssetBundle '" + m_Url + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+						return null;
+					}
+					m_Bundle = new AssetBundle(m_Url);
+				}
 				return m_Bundle;
 			}
 		}
@@ -127,7 +135,9 @@ namespace UnityEngine {
 	}
 
 	public class AssetBundle : Object {
-		internal AssetBundle() { }
+		internal static readonly HashSet<string> loaded = new HashSet<string>();
+		readonly string url;
+		internal AssetBundle(string url) { this.url = url; }
 		internal static bool IsBundle(byte[] b) {
 			if (b == null || b.Length < 8) return false;
 			string head = Encoding.ASCII.GetString(b, 0, 8);
@@ -136,5 +146,6 @@ namespace UnityEngine {
 
 		// Unity's serialized assets cannot be read here: a bundle gives no objects.
 		public Object[] LoadAll() { return new Object[0]; }
+		public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(url); }
 	}
 }

@@ -71,6 +71,7 @@ namespace UnityEngine {
 			return dx * dx + dy * dy + dz * dz < r * r;
 		}
 
+		// Every collider the ray enters within distance, in no set order, as in Unity.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) {
 			List<RaycastHit> hits = new List<RaycastHit>();
 			Vector3 d = direction.normalized;
@@ -80,7 +81,6 @@ namespace UnityEngine {
 				if (Intersect(c, origin, d, out t) && t <= distance)
 					hits.Add(new RaycastHit { point = origin + d * t, distance = t, collider = c });
 			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
