@@ -116,14 +116,15 @@ public class AchievementManager : MonoSingleton<AchievementManager>
 
 		Debug.Log ("Reporting increment in achievement: " + achievement.ToString() + " for: " + completedSteps);
 		string id = GetIdFromAchievement (achievement);
-		// Read before the service call, so the callback adds to the value stored at report time.
-		int currentSteps = 0;
-		if (PlayerPrefs.HasKey (achievement.ToString ())) {
-			currentSteps = PlayerPrefs.GetInt (achievement.ToString ());
-		}
 
 		((GooglePlayGames.PlayGamesPlatform)Social.Active).IncrementAchievement (GetIdFromAchievement(achievement), completedSteps, (bool success) => {
 				if(success) {
+					// Read when the service answers, so each answer adds to the total the answers
+					// before it stored.
+					int currentSteps = 0;
+					if (PlayerPrefs.HasKey (achievement.ToString ())) {
+						currentSteps = PlayerPrefs.GetInt (achievement.ToString ());
+					}
 					Debug.Log ("Reporting was successful");
 					Debug.Log (string.Format ("Steps: {0}/{1}", currentSteps, GetStepsFromAchievement (achievement)));
 					// Stops counting once the target is reached; for example with a target of 25,

@@ -139,7 +139,7 @@ public class DualAnalogSricks : InputMethod
         float speed = GetSpeed(stickBaseWidget.cachedTransform.localPosition, stickWidget.cachedTransform.localPosition, stickBaseWidget.width / 2 - stickWidget.width / 2);
 
         // The stick angle is taken relative to the camera angle, not the world.
-        player.SetControlDirection(1, angle + GameCamera.cameraTargetXZAngle, speed);
+        player.SetControlDirection(stick == leftStick ? 0 : 1, angle + GameCamera.cameraTargetXZAngle, speed);
 
         stick.transparency = 0.5f;
     }

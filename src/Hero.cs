@@ -443,6 +443,11 @@ public class Hero : CharacterBase
 
 	private void OnDrawGizmos()
 	{
+		// The editor draws before Start has given the hero its weapon.
+		if (this.currentWeapon == null)
+		{
+			return;
+		}
 		Gizmos.color = Color.blue;
 		Vector3 direction = base.transform.TransformDirection(Vector3.forward) * 5f;
 		Gizmos.DrawRay(this.currentWeapon.transform.position, direction);

@@ -68,7 +68,8 @@ public class HeroEffects : MonoBehaviour
 	{
 		speedPowerupParticles.enableEmission = false;
 		// The trail is unparented so its trail stays in the world while it fades. After 1 second
-		// the coroutine reattaches it at the hero's origin and hides it.
+		// the coroutine reattaches it at the hero's origin and hides it, unless a new speed
+		// power-up has started meanwhile.
 		StartCoroutine( reparentTrails( speedTrailEffect, 1.0f ) );
 		speedTrailEffect.transform.parent = null;
 	}
@@ -89,6 +90,6 @@ public class HeroEffects : MonoBehaviour
 		yield return new WaitForSeconds( time );
 		gameObject.transform.parent = transform;
 		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.SetActive( false );
+		gameObject.SetActive( speedPowerupParticles.enableEmission );
 	}
 }

@@ -12,6 +12,16 @@ public class Keyboard : InputMethod
     /// </summary>
     public override void OnUpdate(Hero player)
     {
+        // While paused, over or blocked, held keys count as released, as presses do in InputManager.
+        if (GameManager.Instance.paused || GameManager.Instance.gameOver || GameManager.Instance.blockControls)
+        {
+            if (moving)
+            {
+                player.SetControlEnabled(0, false);
+            }
+            moving = false;
+            return;
+        }
         if (Input.GetKey(KeyCode.UpArrow))
         {
             player.SetControlDirection(0, 0, 1.0f);

@@ -23,7 +23,7 @@ public class StateHeroDie : StateHeroBase
 
 		// The index is zero-based and the names start at 01. "{0:00}" pads to two digits, so index
 		// 2 gives "Dying03".
-		hero.cachedFSM.States["Die"].AssignAnimationState(hero.cachedAnimation[string.Format("Dying{0:00}", dyingAnimationIndex.nextValue + 1)], 1.0f, 0.3f, false);
+		hero.cachedFSM.States["Die"].AssignAnimationState(hero.cachedAnimation[animationName], 1.0f, 0.3f, false);
 		AudioManager.PlaySFX(gruntSFXNames[dyingSFXIndex.nextValue], hero.gameObject, 1.0f, Random.Range(0.9f, 1.1f), 0, false);
 
 		// Let others know the player was killed

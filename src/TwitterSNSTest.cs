@@ -77,6 +77,10 @@ public class TwitterSNSTest : MonoBehaviour
 		WWW www = new WWW (url);
 		yield return www;
 		
+		// A failed download has no image to post.
+		if (!string.IsNullOrEmpty(www.error))
+			yield break;
+		
 		byte[] imgBytes = www.bytes;
 		TwitterSNS.Instance().PostImage(imgBytes, "Image description");
 	}

@@ -150,15 +150,15 @@ public class Weapon : OptimizedGameObject
 				if(SFXForSingleBullets)
 				{
 					// {1:00} pads the variation to two digits, so 3 becomes "03".
-					string sfxName = (SFXvariations != -1) ? string.Format("{0}{1:00}", SFXName, UnityEngine.Random.Range(1,SFXvariations)) : SFXName;
+					string sfxName = (SFXvariations != -1) ? string.Format("{0}{1:00}", SFXName, UnityEngine.Random.Range(1,SFXvariations + 1)) : SFXName;
 					AudioManager.PlaySFX(sfxName, gameObject,
 						UnityEngine.Random.Range(MIN_SFX_VOLUME,MAX_SFX_VOLUME), UnityEngine.Random.Range(MIN_SFX_PITCH,MAX_SFX_PITCH), 0f, false);
 				}
 				else if(!AudioManager.IsAudioPlaying(gameObject))
 				{
-					string sfxName = (SFXvariations != -1) ? string.Format("{0}{1:00}", SFXName, UnityEngine.Random.Range(1,SFXvariations)) : SFXName;
+					string sfxName = (SFXvariations != -1) ? string.Format("{0}{1:00}", SFXName, UnityEngine.Random.Range(1,SFXvariations + 1)) : SFXName;
 					AudioManager.PlaySFX(sfxName, gameObject,
-						UnityEngine.Random.Range(MAX_SFX_VOLUME,MAX_SFX_VOLUME), UnityEngine.Random.Range(MIN_SFX_PITCH,MAX_SFX_PITCH), 0f, true);
+						UnityEngine.Random.Range(MIN_SFX_VOLUME,MAX_SFX_VOLUME), UnityEngine.Random.Range(MIN_SFX_PITCH,MAX_SFX_PITCH), 0f, true);
 				}
 
 				SendBulletsUpdatedMessage();

@@ -19,7 +19,7 @@ public class ScriptsTests : TestKit
 		Load("Twitter Test");
 		ClickGUI("Login");
 		ClickGUI("Post Image");
-		EngineHost.Step();
+		EngineHost.Run(1f); // frames wait their real length for the image's download
 		ClickGUI("Post Message (Without Link)");
 		ClickGUI("Post Message (With Link)");
 		ClickGUI("Post ScreenShot");
