@@ -13,6 +13,7 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	
 	// Each level's bundle stays loaded once downloaded, until the same level is downloaded again.
 	private AssetBundle[] loadedBundles = new AssetBundle[15];
+	// The request under way, which StopDownload lets go.
 	private WWW download;
 	
 	public override void Init ()
