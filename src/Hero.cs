@@ -91,19 +91,19 @@ public class Hero : CharacterBase
 			{
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<CharacterBase.BuffableStats, float> current = enumerator.Current;
-					EventManager<CharacterBase.BuffableStats, float>.Broadcast(GAME_EVENTS.INTERFACE_BUFF_ADDED, current.Key, newBuff.maxDuration);
+					KeyValuePair<CharacterBase.BuffableStats, float> statBuff = enumerator.Current;
+					EventManager<CharacterBase.BuffableStats, float>.Broadcast(GAME_EVENTS.INTERFACE_BUFF_ADDED, statBuff.Key, newBuff.maxDuration);
 				}
 				return;
 			}
 		}
-		using (Dictionary<CharacterBase.BuffableStats, float>.Enumerator enumerator2 = newBuff.statsToBuffDict.GetEnumerator())
+		using (Dictionary<CharacterBase.BuffableStats, float>.Enumerator enumerator = newBuff.statsToBuffDict.GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (enumerator.MoveNext())
 			{
-				KeyValuePair<CharacterBase.BuffableStats, float> current2 = enumerator2.Current;
-				EventManager<CharacterBase.BuffableStats, float>.Broadcast(GAME_EVENTS.INTERFACE_BUFF_ADDED, current2.Key, newBuff.maxDuration);
-				base.ModifyCharaterStat(current2.Key, current2.Value);
+				KeyValuePair<CharacterBase.BuffableStats, float> statBuff = enumerator.Current;
+				EventManager<CharacterBase.BuffableStats, float>.Broadcast(GAME_EVENTS.INTERFACE_BUFF_ADDED, statBuff.Key, newBuff.maxDuration);
+				base.ModifyCharaterStat(statBuff.Key, statBuff.Value);
 			}
 		}
 		this.buffDict.Add(newBuff.nameStr, newBuff);
@@ -135,7 +135,7 @@ public class Hero : CharacterBase
 		}
 		// The fire state is read before the swap, so a player holding the fire stick keeps firing
 		// with the new weapon.
-		bool flag = this.currentWeapon.IsFireEnabled();
+		bool fireEnabled = this.currentWeapon.IsFireEnabled();
 		// Picking up the default weapon changes no slot. For any other pickup, the default weapon
 		// is always kept in one of the two slots.
 		if (weapon.aliasKey != this.defaultWeapon.GetComponent<Weapon>().aliasKey)
@@ -156,7 +156,7 @@ public class Hero : CharacterBase
 				base.SetWeapon(weapon);
 			}
 		}
-		weapon.SetFireEnabled(flag);
+		weapon.SetFireEnabled(fireEnabled);
 		EventManager.Broadcast(GAME_EVENTS.INTERFACE_WEAPONS_UPDATED);
 		EventManager.Broadcast(GAME_EVENTS.INTERFACE_BULLETS_UPDATED);
 		EventManager.Broadcast(GAME_EVENTS.INTERFACE_RELOADING_UPDATED);
@@ -253,24 +253,23 @@ public class Hero : CharacterBase
 
 	private float ApplyTargetSnapping(float direction)
 	{
-		Transform[] array = GameManager.waveManager.AvailableTargets();
-		Vector3 vector = Quaternion.Euler(0f, direction, 0f) * Vector3.forward;
+		Transform[] targets = GameManager.waveManager.AvailableTargets();
+		Vector3 aimDirection = Quaternion.Euler(0f, direction, 0f) * Vector3.forward;
 		// Only targets whose direction has a dot product with the aim above 0.95 snap, which is a
 		// cone of about 18 degrees. The best-aligned target wins, not the nearest one.
-		float num = 0.95f;
+		float bestDot = 0.95f;
 		// This is a side effect: target is reset on every call and stays null when nothing
 		// qualifies.
 		this.target = null;
-		Transform[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < targets.Length; i++)
 		{
-			Transform transform = array2[i];
-			Vector3 normalized = (transform.position - this.cachedTransform.position).normalized;
-			float num2 = Vector3.Dot(vector.normalized, normalized);
-			if (num2 > num)
+			Transform candidate = targets[i];
+			Vector3 toCandidate = (candidate.position - this.cachedTransform.position).normalized;
+			float dot = Vector3.Dot(aimDirection.normalized, toCandidate);
+			if (dot > bestDot)
 			{
-				num = num2;
-				this.target = transform;
+				bestDot = dot;
+				this.target = candidate;
 			}
 		}
 		if (this.target != null)
@@ -333,14 +332,14 @@ public class Hero : CharacterBase
 
 	private void SendLifeUpdateMessage()
 	{
-		EventManager<float>.Broadcast(GAME_EVENTS.INTERFACE_PLAYER_LIFE_UPDATED, (float)this.energy / (float)this.maxEnergy);
+		EventManager<float>.Broadcast(GAME_EVENTS.INTERFACE_PLAYER_LIFE_UPDATED, (float)this.energy / this.maxEnergy);
 	}
 
 	public void CollectSubstance(int quantity)
 	{
 		this.substancePacksCollected += quantity;
 		// The UI shows progress within the current ten. For example, 13 packs gives 0.3.
-		EventManager<float>.Broadcast(GAME_EVENTS.INTERFACE_SUBSTANCE_UPDATED, (float)(GameManager.player.GetComponent<Hero>().substancePacksCollected % 10) / 10f);
+		EventManager<float>.Broadcast(GAME_EVENTS.INTERFACE_SUBSTANCE_UPDATED, (GameManager.player.GetComponent<Hero>().substancePacksCollected % 10) / 10f);
 		// At most one continue is granted per call. With 25 packs, one call leaves 15.
 		if (this.substancePacksCollected >= 10)
 		{
@@ -391,7 +390,7 @@ public class Hero : CharacterBase
 	public int GetScoreWithMultipliers(int value)
 	{
 		// The cast truncates. For example, 25 × 1.5 gives 37.
-		return (int)((float)value * base.GetComponent<ComboMultiplier>().GetCurrentMultiplier());
+		return (int)(value * base.GetComponent<ComboMultiplier>().GetCurrentMultiplier());
 	}
 
 	private void OnSwapWeapons()
