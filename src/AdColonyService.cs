@@ -53,8 +53,8 @@ public class AdColonyService : MonoSingleton<AdColonyService>
     /// </summary>
     public void PlayVideoWithChance(float chancePercentageToShowVideo)
     {
-        string videoId = GetRandomZoneID();
-        if (!AdColony.IsVideoAvailable(videoId))
+        string zoneId = GetRandomZoneID();
+        if (!AdColony.IsVideoAvailable(zoneId))
         {
             EventManager<EAdColonyResult>.Broadcast(GAME_EVENTS.SERVICES_ADCOLONY_RESULT, EAdColonyResult.VIDEO_UNAVAILABLE);
             return;
@@ -63,7 +63,7 @@ public class AdColonyService : MonoSingleton<AdColonyService>
         float random = UnityEngine.Random.Range(0.0f, 100.0f);
         if (random <= chancePercentageToShowVideo)
         {
-            PlayVideo(videoId);
+            PlayVideo(zoneId);
         }
         else
         {
@@ -73,14 +73,14 @@ public class AdColonyService : MonoSingleton<AdColonyService>
 
     public void PlayVideo()
     {
-        string videoId = GetRandomZoneID();
-        if (!AdColony.IsVideoAvailable(videoId))
+        string zoneId = GetRandomZoneID();
+        if (!AdColony.IsVideoAvailable(zoneId))
         {
             EventManager<EAdColonyResult>.Broadcast(GAME_EVENTS.SERVICES_ADCOLONY_RESULT, EAdColonyResult.VIDEO_UNAVAILABLE);
         }
         else
         {
-            PlayVideo(videoId);
+            PlayVideo(zoneId);
         }
     }
 

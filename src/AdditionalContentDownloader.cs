@@ -72,13 +72,13 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	    yield return null;
 	}
 	
-	IEnumerator DownloadAndCache(string url, int crcIndex, int version)
+	IEnumerator DownloadAndCache(string url, int levelIndex, int version)
 	{
-		uint crc = crcANDROID[crcIndex];
+		uint crc = crcANDROID[levelIndex];
 		
 	    // A bundle still loaded from an earlier download of this level could not be loaded again.
-	    if (loadedBundles[crcIndex] != null)
-	        loadedBundles[crcIndex].Unload(false);
+	    if (loadedBundles[levelIndex] != null)
+	        loadedBundles[levelIndex].Unload(false);
 	
 	    // With the same URL and version 2, a bundle already in the cache is loaded from there
 	    // rather than downloaded again.
@@ -89,7 +89,7 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	    {
 	        // Progress is stored in PlayerPrefs under the level's URL, so other code can poll it
 	        // by level. On error the value is never set to 1.0.
-	        PlayerPrefs.SetFloat(GetLevelDownloadURL(crcIndex), www.progress);
+	        PlayerPrefs.SetFloat(GetLevelDownloadURL(levelIndex), www.progress);
 	        yield return null;
 	    }
 	
@@ -104,8 +104,8 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 	
 	    AssetBundle bundle = www.assetBundle;
 	    bundle.LoadAll();
-	    loadedBundles[crcIndex] = bundle;
-	    PlayerPrefs.SetFloat(GetLevelDownloadURL(crcIndex), 1.0f);
+	    loadedBundles[levelIndex] = bundle;
+	    PlayerPrefs.SetFloat(GetLevelDownloadURL(levelIndex), 1.0f);
 	    www.Dispose();
 	}
 }

@@ -55,14 +55,14 @@ public class AmazonS3Service : MonoBehaviour
         UTF8Encoding encoding = new UTF8Encoding();
         // HMAC-SHA1 over the UTF-8 string to sign, keyed with the secret key. The Base64 digest
         // becomes the part of the Authorization value after the colon.
-        HMACSHA1 signature = new HMACSHA1();
-        signature.Key = encoding.GetBytes(AWS_SECRET_ACCESS_KEY);
+        HMACSHA1 hmac = new HMACSHA1();
+        hmac.Key = encoding.GetBytes(AWS_SECRET_ACCESS_KEY);
         byte[] bytes = encoding.GetBytes(sToSign);
-        byte[] computedHash = signature.ComputeHash(bytes);
-        string s = Convert.ToBase64String(computedHash);
+        byte[] computedHash = hmac.ComputeHash(bytes);
+        string signature = Convert.ToBase64String(computedHash);
  
  		// add auth header
-        headers.Add("Authorization", "AWS " + AWS_ACCESS_KEY_ID + ":" + s);
+        headers.Add("Authorization", "AWS " + AWS_ACCESS_KEY_ID + ":" + signature);
  
         // build URL and submit WWW request
  		

@@ -14,9 +14,9 @@ public class FloatSDInterpolator {
 	}
 
 	/// <summary>
-	/// A smooth time of 0 jumps to the target at once. (The name keeps its typo: callers use it.)
+	/// A smooth time of 0 jumps to the target at once.
 	/// </summary>
-	public void SetTargetVale(float target, float smoothTime) {
+	public void SetTargetValue(float target, float smoothTime) {
 		targetValue = target;
 		this.smoothTime = smoothTime;
 		if (smoothTime <= 0f) {

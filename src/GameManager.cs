@@ -383,10 +383,10 @@ public class GameManager : MonoSingleton<GameManager>
 		}
 		else // mission failed!
 		{
-			Dictionary<string, string> firstMapParams = new Dictionary<string, string>();                       
-			firstMapParams.Add("LevelNumber", currentLevelNumber.ToString());
-			firstMapParams.Add("WaveNumber", WaveManager.Instance.GetCurrentWave().ToString());
-			FlurryAnalytics.Instance().LogEvent("Event_User_Died", firstMapParams, false);
+			Dictionary<string, string> diedEventParams = new Dictionary<string, string>();                       
+			diedEventParams.Add("LevelNumber", currentLevelNumber.ToString());
+			diedEventParams.Add("WaveNumber", WaveManager.Instance.GetCurrentWave().ToString());
+			FlurryAnalytics.Instance().LogEvent("Event_User_Died", diedEventParams, false);
 
 			starsObtained = 0;
 		}
@@ -408,11 +408,11 @@ public class GameManager : MonoSingleton<GameManager>
 
 		AchievementManager.Instance.ReportScoreToLeaderboard(UserDataManager.Instance.GetTotalPlayerScore());
 
-		Dictionary<string, string> secondMapParams = new Dictionary<string, string>();
-		secondMapParams.Add("Mission_Accomplished", missionAccomplished.ToString());
-		secondMapParams.Add("Score", player.score.ToString());
-		secondMapParams.Add("Stars", starsObtained.ToString());
-		FlurryAnalytics.Instance().LogEvent(string.Format("Event_User_Finished_Level{0}", currentLevelNumber.ToString()), secondMapParams, false); 
+		Dictionary<string, string> finishedLevelParams = new Dictionary<string, string>();
+		finishedLevelParams.Add("Mission_Accomplished", missionAccomplished.ToString());
+		finishedLevelParams.Add("Score", player.score.ToString());
+		finishedLevelParams.Add("Stars", starsObtained.ToString());
+		FlurryAnalytics.Instance().LogEvent(string.Format("Event_User_Finished_Level{0}", currentLevelNumber.ToString()), finishedLevelParams, false); 
 		
 		// Panels are shown last so they reflect the mission result set just above.
 		HUDManager.gameOverPanel.SetMissionAccomplished(missionAccomplished);

@@ -290,7 +290,7 @@ public class HUDManager : MonoSingleton<HUDManager>
 		return healthBar;		
 	}
 	
-	public static PointsLabel CratePointsLabel(Vector3 worldPosition, int value, Color labelColor)
+	public static PointsLabel CreatePointsLabel(Vector3 worldPosition, int value, Color labelColor)
 	{
 		PointsLabel pointsLabel = ((Component)PoolManager.Pools[MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.poolName].Spawn(MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.gameObject)).GetComponent<PointsLabel>();
 		pointsLabel.GetComponent<UILabel>().color = labelColor;

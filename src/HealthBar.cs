@@ -19,11 +19,11 @@ public class HealthBar : OptimizedGameObject
     {
         // The point sits a quarter unit above the head, shifted so the screen centre is the
         // origin.
-        Vector2 screenTransform = (Vector2) GameManager.gameCamera.cachedCamera.WorldToScreenPoint(character.headTopEnd.position + Vector3.up * 0.25f) - new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+        Vector2 barPosition = (Vector2) GameManager.gameCamera.cachedCamera.WorldToScreenPoint(character.headTopEnd.position + Vector3.up * 0.25f) - new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
         // Converts to NGUI units, then shifts left by half the bar width so the bar is centred.
-        screenTransform = Vector2.Scale(screenTransform, DorveroTools.NGUIScreenSizeAdjustment) - new Vector2(progressBar.foregroundWidget.width * 0.5f, 0f);
+        barPosition = Vector2.Scale(barPosition, DorveroTools.NGUIScreenSizeAdjustment) - new Vector2(progressBar.foregroundWidget.width * 0.5f, 0f);
 
-        cachedTransform.localPosition = screenTransform;
+        cachedTransform.localPosition = barPosition;
         progressBar.backgroundWidget.alpha = progressBar.foregroundWidget.alpha = alpha;
         // Alpha falls by one per second; callers reset it to show the bar again.
         alpha -= Time.deltaTime;

@@ -223,7 +223,7 @@ public class Hero : CharacterBase
 				this.directionAngle.targetValue = controllerAngle;
 				this.facingDirectionAngle.targetValue = this.ApplyTargetSnapping(controllerAngle);
 			}
-			this.speed.SetTargetVale(this.baseSpeed * controllerSpeed * this.movementSpeedMultiplier, 0.25f);
+			this.speed.SetTargetValue(this.baseSpeed * controllerSpeed * this.movementSpeedMultiplier, 0.25f);
 		}
 		if (controllerID == 1 && controllerSpeed > 0f)
 		{
@@ -243,7 +243,7 @@ public class Hero : CharacterBase
 		if (controllerID == 0 && !isEnabled)
 		{
 			// A zero duration stops the character at once instead of easing down.
-			this.speed.SetTargetVale(0f, 0f);
+			this.speed.SetTargetValue(0f, 0f);
 		}
 		if (controllerID == 1)
 		{

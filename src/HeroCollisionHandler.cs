@@ -78,7 +78,7 @@ public class HeroCollisionHandler : CollisionHandlerBase
 		AchievementManager.Instance.ReportIncrementalProgress(EAchivement.COLLECT_500_SKULLS, 1);
 		ScorePickup scorePickUp = collider.gameObject.GetComponent<ScorePickup>();
 		GetComponent<Hero>().CollectScore( scorePickUp.GetValue() );
-		HUDManager.CratePointsLabel(cachedHero.headTopEnd.position, scorePickUp.GetValue(), Color.yellow);
+		HUDManager.CreatePointsLabel(cachedHero.headTopEnd.position, scorePickUp.GetValue(), Color.yellow);
 		collider.GetComponent<PoolManaged>().Despawn();
 		EventManager<int>.Broadcast(GAME_EVENTS.GAMEPLAY_SCORE_COLLECTED, 1);
 		AudioManager.PlaySFX( "SFX_RDMRS_Picking up Points V2", this.gameObject, 1.0f, 1.0f, 0, false );

@@ -85,11 +85,11 @@ public class HeroEffects : MonoBehaviour
 		doubleDamageParticleSystem.enableEmission = false;
 	}
 
-	private IEnumerator reparentTrails( GameObject gameObject, float time )
+	private IEnumerator reparentTrails( GameObject trail, float time )
 	{
 		yield return new WaitForSeconds( time );
-		gameObject.transform.parent = transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.SetActive( speedPowerupParticles.enableEmission );
+		trail.transform.parent = transform;
+		trail.transform.localPosition = Vector3.zero;
+		trail.SetActive( speedPowerupParticles.enableEmission );
 	}
 }

@@ -34,9 +34,9 @@ public class LevelSpawnData : ScriptableObject
     public IEnumerator GetBaseLevelScore()
     {
         baseLevelScore = 0;
-        foreach( WaveSpawnData waveSpawnData in waveSpawnData )
+        foreach( WaveSpawnData wave in waveSpawnData )
         {
-            foreach( WaveElement waveElement in waveSpawnData.waveElements )
+            foreach( WaveElement waveElement in wave.waveElements )
             {
                 // Every wave element needs a prefab assigned, or this throws.
                 EnemyBase enemyElement = waveElement.prefab.gameObject.GetComponent<EnemyBase>();
@@ -56,10 +56,10 @@ public class LevelSpawnData : ScriptableObject
     public int GetTotalEnemyCount()
     {
         int enemyCount = 0;
-        foreach( WaveSpawnData waveSpawnData in waveSpawnData )
+        foreach( WaveSpawnData wave in waveSpawnData )
         {
             // Add counts from next wave
-            foreach( WaveElement waveElement in waveSpawnData.waveElements )
+            foreach( WaveElement waveElement in wave.waveElements )
             {
                 EnemyBase enemyElement = waveElement.prefab.gameObject.GetComponent<EnemyBase>();
                 if( enemyElement != null )

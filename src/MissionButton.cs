@@ -28,7 +28,7 @@ public class MissionButton : MonoBehaviour
         showingRooms = false;
     }
 
-    public void SetInfo(Texture missionTexture, int index, int mdedals, int highScore, bool unlocked)
+    public void SetInfo(Texture missionTexture, int index, int medals, int highScore, bool unlocked)
     {
         this.index = index;
         this.unlocked = unlocked;
@@ -40,7 +40,7 @@ public class MissionButton : MonoBehaviour
         name = string.Format("{0:00}", index);
         lockSprite.gameObject.SetActive(!unlocked);
 
-        medalsLabel.text =  mdedals.ToString() + "/" + MAX_MEDALS_PER_MISSION.ToString();
+        medalsLabel.text =  medals.ToString() + "/" + MAX_MEDALS_PER_MISSION.ToString();
         highScoreLabel.text = highScore.ToString();
         dimmerSprite.color = (this.unlocked) ? Color.clear : new Color(0, 0, 0, 0.5f);
     }

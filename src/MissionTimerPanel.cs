@@ -9,14 +9,14 @@ public class MissionTimerPanel : MonoBehaviour
     /// <summary>
     /// 125.37 seconds shows 2 : 05 : 37; the last field is hundredths, not milliseconds.
     /// </summary>
-    public void UpdateTimer(float remainingSecons)
+    public void UpdateTimer(float remainingSeconds)
     {
-        int minutes = (int) remainingSecons / 60;
-        int seconds = (int) remainingSecons - (60 * minutes);
-        int milliseconds = (int)((remainingSecons - (int)remainingSecons) * 100);
+        int minutes = (int) remainingSeconds / 60;
+        int seconds = (int) remainingSeconds - (60 * minutes);
+        int hundredths = (int)((remainingSeconds - (int)remainingSeconds) * 100);
 
         minutesLabel.text = minutes.ToString();
         secondsLabel.text = seconds.ToString("D2");
-        millisecondsLabel.text = milliseconds.ToString("D2");
+        millisecondsLabel.text = hundredths.ToString("D2");
     }
 }

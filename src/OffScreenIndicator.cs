@@ -124,10 +124,9 @@ public class OffScreenIndicator : MonoBehaviour
         // toward the target.
         float yAxis = rawPosition.y - DorveroTools.halfScreen.y;
         float xAxis = rawPosition.x - DorveroTools.halfScreen.x;
-        float res = Mathf.Atan2(yAxis, xAxis);
-        res *= Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(yAxis, xAxis);
+        angle *= Mathf.Rad2Deg;
 
-        Vector3 newEulers = new Vector3(0, 0, res);
-        transform.eulerAngles = newEulers;
+        transform.eulerAngles = new Vector3(0, 0, angle);
     }
 }

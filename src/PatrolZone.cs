@@ -13,13 +13,13 @@ public class PatrolZone : MonoBehaviour {
     /// <summary>
     /// Orders by name as a string comparison, so "WP10" sorts before "WP2".
     /// </summary>
-    static int CompareTransform(PatrolWaypoint A, PatrolWaypoint B) {
+    static int CompareByName(PatrolWaypoint A, PatrolWaypoint B) {
         return A.name.CompareTo(B.name);
     }
 	
     void Awake() {
 		PatrolWaypoint[] pw = GetComponentsInChildren<PatrolWaypoint>();
 		waypoints = new List<PatrolWaypoint>(pw);
-        waypoints.Sort(CompareTransform);
+        waypoints.Sort(CompareByName);
     }
 }

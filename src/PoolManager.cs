@@ -97,11 +97,11 @@ public class PoolManager : MonoSingleton<PoolManager>
     /// </summary>
     public static void DespawnList(List<PoolManaged> despawnList)
     {
-        foreach (PoolManaged obj in despawnList)
+        foreach (PoolManaged instance in despawnList)
         {
-            if (obj.gameObject.activeSelf)
+            if (instance.gameObject.activeSelf)
             {
-                obj.Despawn();
+                instance.Despawn();
             }
 
         }
@@ -114,9 +114,9 @@ public class PoolManager : MonoSingleton<PoolManager>
     /// </summary>
     void Clear()
     {
-        foreach (KeyValuePair<string, SpawnPool> spawnPool in poolsDictionary)
+        foreach (KeyValuePair<string, SpawnPool> poolEntry in poolsDictionary)
         {
-            spawnPool.Value.Clear();
+            poolEntry.Value.Clear();
         }
         poolsDictionary.Clear();
     }

@@ -7,14 +7,14 @@ public class StateHeroDie : StateHeroBase
 		this.hero = hero;
 	}
 
-	static string[] gruntSFXNames = new string[] { "SFX_RDMRS_Player dying V2"
+	static string[] dyingSFXNames = new string[] { "SFX_RDMRS_Player dying V2"
 												 };
 
 	/// <summary>
 	/// Picks among five dying animations, Dying01 to Dying05.
 	/// </summary>
 	private static UniqueRandomSequence dyingAnimationIndex = new UniqueRandomSequence( 5, false );
-	private static UniqueRandomSequence dyingSFXIndex = new UniqueRandomSequence( gruntSFXNames.Length, false );
+	private static UniqueRandomSequence dyingSFXIndex = new UniqueRandomSequence( dyingSFXNames.Length, false );
 
 	public override void OnEnter()
 	{
@@ -24,7 +24,7 @@ public class StateHeroDie : StateHeroBase
 		// The index is zero-based and the names start at 01. "{0:00}" pads to two digits, so index
 		// 2 gives "Dying03".
 		hero.cachedFSM.States["Die"].AssignAnimationState(hero.cachedAnimation[animationName], 1.0f, 0.3f, false);
-		AudioManager.PlaySFX(gruntSFXNames[dyingSFXIndex.nextValue], hero.gameObject, 1.0f, Random.Range(0.9f, 1.1f), 0, false);
+		AudioManager.PlaySFX(dyingSFXNames[dyingSFXIndex.nextValue], hero.gameObject, 1.0f, Random.Range(0.9f, 1.1f), 0, false);
 
 		// Let others know the player was killed
 		EventManager.Broadcast(GAME_EVENTS.GAMEPLAY_PLAYER_KILLED);
