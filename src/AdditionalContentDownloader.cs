@@ -36,9 +36,7 @@ public class AdditionalContentDownloader : MonoSingleton<AdditionalContentDownlo
 
 			// For level 7 this yields ".../ANDROID/DLC_ANDROID_07.unity3d"; {1:00} pads single
 			// digits to two places.
-			string url = System.String.Format("https://s3.amazonaws.com/example-bucket/{0}/DLC_{0}_{1:00}.unity3d", "ANDROID", levelIndex);
-
-		return url;
+			return System.String.Format("https://s3.amazonaws.com/example-bucket/{0}/DLC_{0}_{1:00}.unity3d", "ANDROID", levelIndex);
 	}
 	
 	public void StartDownload()

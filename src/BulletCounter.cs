@@ -42,8 +42,7 @@ public class BulletCounter : MonoBehaviour
         {
             reloadingLabel.gameObject.SetActive(true);
             reloadingProgressBar.gameObject.SetActive(true);
-            float animationPercentage = currentWeapon.GetReloadProgress();
-            reloadingProgressBar.value = animationPercentage;
+            reloadingProgressBar.value = currentWeapon.GetReloadProgress();
         }
         else
         {

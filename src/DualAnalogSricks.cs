@@ -30,8 +30,7 @@ public class DualAnalogSricks : InputMethod
     /// </summary>
     public float GetSpeed(Vector2 startPos, Vector2 currentPos, float maxDistance)
     {
-        float temp = Vector2.Distance(startPos, currentPos);
-        return temp / maxDistance;
+        return Vector2.Distance(startPos, currentPos) / maxDistance;
     }
     
     /// <summary>

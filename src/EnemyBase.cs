@@ -159,7 +159,7 @@ public class EnemyBase : CharacterBase {
 			healthBar = HUDManager.CreateHealthBarForCharacter(this);
 		}
 		healthBar.gameObject.SetActive(true);
-		healthBar.value = (float)energy / (float)maxEnergy;
+		healthBar.value = (float)energy / maxEnergy;
 		healthBar.alpha = 1f;
 		if(IsDead()){
 			Die();

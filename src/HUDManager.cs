@@ -95,7 +95,7 @@ public class HUDManager : MonoSingleton<HUDManager>
 		// Eases 5% of the gap per frame and snaps when within 10 points; from 0 toward 1000 the
 		// first frame shows 50. A lower target gives a negative gap, which snaps straight down.
 		if (targetScore - animatedScore < 10f)
-			animatedScore = (float)targetScore;
+			animatedScore = targetScore;
 		else
 			animatedScore += (targetScore - animatedScore) * 0.05f;
 
@@ -115,7 +115,7 @@ public class HUDManager : MonoSingleton<HUDManager>
 	#region Update GUI
 	public void ForceScoreUpdate()
 	{
-		animatedScore = (float)targetScore;
+		animatedScore = targetScore;
 		overlayPanel.scoreLabel.text = animatedScore.ToString();
 	}
 	#endregion
@@ -292,7 +292,7 @@ public class HUDManager : MonoSingleton<HUDManager>
 	
 	public static PointsLabel CreatePointsLabel(Vector3 worldPosition, int value, Color labelColor)
 	{
-		PointsLabel pointsLabel = ((Component)PoolManager.Pools[MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.poolName].Spawn(MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.gameObject)).GetComponent<PointsLabel>();
+		PointsLabel pointsLabel = PoolManager.Pools[MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.poolName].Spawn(MonoSingleton<HUDManager>.Instance.pointsLabelPrefab.gameObject).GetComponent<PointsLabel>();
 		pointsLabel.GetComponent<UILabel>().color = labelColor;
 		// Copies the panel's layer so the pooled label is drawn by the same UI camera as the
 		// health bars.

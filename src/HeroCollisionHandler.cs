@@ -93,8 +93,7 @@ public class HeroCollisionHandler : CollisionHandlerBase
 			WaveManager.Instance.healthPackUsed = true;
 			cachedHero.heroEffects.ActivateHealthEffects();
 			HealthPack pack = collider.gameObject.GetComponent<HealthPack>();
-			float amountHealed = pack.healthPercentageRecovered;
-			cachedHero.Heal( amountHealed );
+			cachedHero.Heal( pack.healthPercentageRecovered );
 			collider.GetComponent<PoolManaged>().Despawn();
 			AudioManager.PlaySFX( "SFX_RDMRS_Picking up Points V2", this.gameObject, 1.0f, 1.0f, 0, false );
 		}

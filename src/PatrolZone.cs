@@ -18,8 +18,7 @@ public class PatrolZone : MonoBehaviour {
     }
 	
     void Awake() {
-		PatrolWaypoint[] pw = GetComponentsInChildren<PatrolWaypoint>();
-		waypoints = new List<PatrolWaypoint>(pw);
+		waypoints = new List<PatrolWaypoint>(GetComponentsInChildren<PatrolWaypoint>());
         waypoints.Sort(CompareByName);
     }
 }

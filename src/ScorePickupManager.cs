@@ -58,7 +58,7 @@ public class ScorePickupManager : MonoSingleton<ScorePickupManager>
 		{
 			return 0f;
 		}
-		return (float)collectedPickups / (float)droppedPickups;
+		return (float)collectedPickups / droppedPickups;
 	}
 
 	private void OnEnemyKilled(EnemyBase enemy)

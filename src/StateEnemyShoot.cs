@@ -30,7 +30,7 @@ public class StateEnemyShoot : EnemyStateBase {
 			
 			// The integer Random.Range gives -1 or 0, and Mathf.Sign maps 0 to +1, so the offset
 			// is ±10 degrees.
-			accuracyOffset = Mathf.Sign((float)Random.Range(-1, 1)) * 10;
+			accuracyOffset = Mathf.Sign(Random.Range(-1, 1)) * 10;
 			// If the accuracy roll passes, the offset becomes zero and the enemy aims straight at
 			// the player.
 			if(Random.value * enemy.skills.accuracyCurve.Evaluate(enemy.cachedFSM.currentState.time) < enemy.skills.accuracy){

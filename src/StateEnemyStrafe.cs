@@ -25,8 +25,7 @@ public class StateEnemyStrafe : EnemyStateBase {
 		float angleToEnemy = DorveroTools.GetAngleXZ(GameManager.player.cachedTransform.position, enemy.cachedTransform.position);
 		// The integer range gives -1 or 0, and Sign maps 0 to +1, so the step is 10 degrees to
 		// either side.
-		float s = Mathf.Sign((float)Random.Range(-1, 1));
-		float a = s * RELOCATION_ANGLE;
+		float a = Mathf.Sign(Random.Range(-1, 1)) * RELOCATION_ANGLE;
 		// The end point lies on the circle of radius d around the player, turned by the offset from
 		// the player-to-enemy angle.
 		SphereVector vectorToEndPosition = new SphereVector(d, 0, angleToEnemy + a);

@@ -93,7 +93,7 @@ public class StoryPlatePanel : MonoBehaviour
 //-------------------------------------------------------------------------------
 	void UpdatePlateAlpha(float value)
 	{
-		(GetComponent<UIPanel>() as UIPanel).alpha = value;
+		GetComponent<UIPanel>().alpha = value;
 	}
 	void OnUpdateComplete()
 	{

@@ -114,8 +114,7 @@ public class Weapon : OptimizedGameObject
 				bullets--;
 				for (int i = 0; i < projectilesPerShot; i++)
 				{
-					Component bulletComponent = PoolManager.Pools[bulletPrefab.GetComponent<PoolManaged>().poolName].Spawn(bulletPrefab);
-					Bullet bullet = bulletComponent.GetComponent<Bullet>();
+					Bullet bullet = PoolManager.Pools[bulletPrefab.GetComponent<PoolManaged>().poolName].Spawn(bulletPrefab).GetComponent<Bullet>();
 					// Bullets come from a pool, so each one's flight state is reset here.
 					bullet.distanceTravelled = 0;
 					bullet.speed = projectileSpeed * characterOwner.bulletSpeedMultiplier;
@@ -125,8 +124,7 @@ public class Weapon : OptimizedGameObject
 					if(characterOwner.target != null)
 					{
 						Vector3 relativePos = characterOwner.target.position - bullet.cachedTransform.position;
-						Quaternion characterRotation = Quaternion.LookRotation(relativePos);
-						bullet.cachedTransform.rotation = characterRotation;
+						bullet.cachedTransform.rotation = Quaternion.LookRotation(relativePos);
 					}
 					else
 					{
