@@ -12,11 +12,11 @@ public class iTween : MonoBehaviour {
 	Kind kind;
 	Hashtable args;
 	float time, elapsed;
-	bool started, isLocal, realTime, fixedStart;
+	bool started, isLocal, realTime;
 	float lastRealTime;
 	EaseType ease = EaseType.easeOutExpo;
 	object fromValue, toValue;   // float or Vector3 (ValueTo)
-	Vector3 start, end, axes;    // Move/Scale: start and end; Shake: origin and amount
+	Vector3 start, end, shakeAmount;    // Move/Scale: start and end; Shake: origin and amount
 	bool[] useAxis;              // MoveTo with x/y/z: only those axes move
 
 	// --- The calls the game makes ---
@@ -52,20 +52,11 @@ public class iTween : MonoBehaviour {
 		t.end = ScaleArg(args);
 	}
 
-	// Sets the scale to "scale" at once and tweens back to the scale the object had.
-	public static void ScaleFrom(GameObject target, Hashtable args) {
-		Vector3 original = target.transform.localScale;
-		target.transform.localScale = ScaleArg(args);
-		iTween t = Launch(target, args, Kind.Scale);
-		t.start = target.transform.localScale;
-		t.fixedStart = true;
-		t.end = original;
-	}
 
 	// Shakes the world position by up to x/y/z on each axis, fading out, then puts it back.
 	public static void ShakePosition(GameObject target, Hashtable args) {
 		iTween t = Launch(target, args, Kind.Shake);
-		t.axes = new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f));
+		t.shakeAmount = new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f));
 	}
 
 	// Stops every tween on the object, without callbacks.
@@ -115,7 +106,7 @@ public class iTween : MonoBehaviour {
 		if (kind == Kind.Move) {
 			start = isLocal ? tr.localPosition : tr.position;
 			end = new Vector3(useAxis[0] ? end.x : start.x, useAxis[1] ? end.y : start.y, useAxis[2] ? end.z : start.z);
-		} else if (kind == Kind.Scale && !fixedStart) start = tr.localScale;
+		} else if (kind == Kind.Scale) start = tr.localScale;
 		else if (kind == Kind.Shake) start = tr.position;
 		Callback("onstart", null);
 	}
@@ -130,7 +121,7 @@ public class iTween : MonoBehaviour {
 		else if (kind == Kind.Shake) {
 			float fade = 1f - percentage;
 			tr.position = percentage >= 1f ? start : start + new Vector3(
-				UnityEngine.Random.Range(-axes.x, axes.x) * fade, UnityEngine.Random.Range(-axes.y, axes.y) * fade, UnityEngine.Random.Range(-axes.z, axes.z) * fade);
+				UnityEngine.Random.Range(-shakeAmount.x, shakeAmount.x) * fade, UnityEngine.Random.Range(-shakeAmount.y, shakeAmount.y) * fade, UnityEngine.Random.Range(-shakeAmount.z, shakeAmount.z) * fade);
 		}
 	}
 
