@@ -136,7 +136,7 @@ public class CombatTests : TestKit
 	{
 		Start("Game 01");
 		Enemy(0f, 20f);
-		GameOverlayPanel overlay = (GameOverlayPanel)GameManager.HUDManager.overlayPanel;
+		GameOverlayPanel overlay = GameManager.HUDManager.overlayPanel;
 		Touch(1, 200, 600, TouchPhase.Began);
 		Touch(2, 1000, 100, TouchPhase.Began);
 		Touch(1, 100, 360, TouchPhase.Moved);

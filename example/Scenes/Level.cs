@@ -33,7 +33,7 @@ static class Level {
 		WaveManager waves = Add<WaveManager>("WaveManager", null);
 		waves.levelSpawnData = Waves(level);
 		waves.spawnPoints = new Transform[4];
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < waves.spawnPoints.Length; i++) {
 			waves.spawnPoints[i] = Make("SpawnPoint" + (i + 1), null).transform;
 			waves.spawnPoints[i].position = Quaternion.Euler(0f, 45f + 90f * i, 0f) * Vector3.forward * 12f;
 		}

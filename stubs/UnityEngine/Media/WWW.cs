@@ -24,7 +24,7 @@ namespace UnityEngine {
 		string m_Error;
 		AssetBundle m_Bundle;
 
-		public WWW(string url) : this(url, null, (Hashtable)null) { }
+		public WWW(string url) : this(url, null, null) { }
 		// A POST when postData is given, else a GET; headers are name/value pairs.
 		public WWW(string url, byte[] postData, Hashtable headers) {
 			m_Url = url;
