@@ -128,7 +128,7 @@ public class CharacterBase : OptimizedGameObject
 		}
 		foreach (KeyValuePair<BuffableStats, float> stat in newBuff.statsToBuffDict)
 		{
-			ModifyCharaterStat(stat.Key, stat.Value);
+			ModifyCharacterStat(stat.Key, stat.Value);
 		}
 		buffDict.Add(newBuff.nameStr, newBuff);
 	}
@@ -146,7 +146,7 @@ public class CharacterBase : OptimizedGameObject
 		}
 		foreach (KeyValuePair<BuffableStats, float> stat in buff.statsToBuffDict)
 		{
-			ModifyCharaterStat(stat.Key, 1f / stat.Value);
+			ModifyCharacterStat(stat.Key, 1f / stat.Value);
 		}
 		movementSpeedMultiplier = Mathf.Max(movementSpeedMultiplier, 1f);
 		rateOfFireMultiplier = Mathf.Max(rateOfFireMultiplier, 1f);
@@ -158,7 +158,7 @@ public class CharacterBase : OptimizedGameObject
 	/// <summary>
 	/// Stats are multipliers, so a value of 2 doubles the stat and 0.5 takes it back.
 	/// </summary>
-	protected void ModifyCharaterStat(BuffableStats stat, float value)
+	protected void ModifyCharacterStat(BuffableStats stat, float value)
 	{
 		switch (stat)
 		{

@@ -20,12 +20,12 @@ public class ChartboostService : MonoSingleton<ChartboostService>
         // twice.
         CBBinding.init(androidFreeAppId, androidFreeAppSignature);
 
-        CBManager.didFailToLoadInterstitialEvent += OnFailToLoadIntersitial;
-        CBManager.didCloseInterstitialEvent += OnCloseIntersitial;
-        CBManager.didCacheInterstitialEvent += OnCacheIntiristial;
-        CBManager.didShowInterstitialEvent += OnShowIntersitial;
-        CBManager.didClickInterstitialEvent += OnClickedIntersitial;
-        CBManager.didDismissInterstitialEvent += OnDismissIntersitial;
+        CBManager.didFailToLoadInterstitialEvent += OnFailToLoadInterstitial;
+        CBManager.didCloseInterstitialEvent += OnCloseInterstitial;
+        CBManager.didCacheInterstitialEvent += OnCacheInterstitial;
+        CBManager.didShowInterstitialEvent += OnShowInterstitial;
+        CBManager.didClickInterstitialEvent += OnClickedInterstitial;
+        CBManager.didDismissInterstitialEvent += OnDismissInterstitial;
     }
 
     void OnDisable()
@@ -33,12 +33,12 @@ public class ChartboostService : MonoSingleton<ChartboostService>
         // The binding is destroyed on disable, so ShowAd needs this component enabled.
         CBBinding.destroy();
 
-        CBManager.didFailToLoadInterstitialEvent -= OnFailToLoadIntersitial;
-        CBManager.didCloseInterstitialEvent -= OnCloseIntersitial;
-        CBManager.didCacheInterstitialEvent -= OnCacheIntiristial;
-        CBManager.didShowInterstitialEvent -= OnShowIntersitial;
-        CBManager.didClickInterstitialEvent -= OnClickedIntersitial;
-        CBManager.didDismissInterstitialEvent -= OnDismissIntersitial;
+        CBManager.didFailToLoadInterstitialEvent -= OnFailToLoadInterstitial;
+        CBManager.didCloseInterstitialEvent -= OnCloseInterstitial;
+        CBManager.didCacheInterstitialEvent -= OnCacheInterstitial;
+        CBManager.didShowInterstitialEvent -= OnShowInterstitial;
+        CBManager.didClickInterstitialEvent -= OnClickedInterstitial;
+        CBManager.didDismissInterstitialEvent -= OnDismissInterstitial;
     }
 
     void OnApplicationPause(bool paused)
@@ -58,38 +58,38 @@ public class ChartboostService : MonoSingleton<ChartboostService>
     /// <summary>
     /// Failure, show, close and click are logged to Flurry. Caching only writes to the console.
     /// </summary>
-    void OnFailToLoadIntersitial(string location, CBManager.CBImpressionError error)
+    void OnFailToLoadInterstitial(string location, CBManager.CBImpressionError error)
     {
         FlurryAnalytics.Instance().LogEvent("Event_Chartboost_AdUnavailable");
         Debug.Log("Intersitial load failed on location: " + location);
         Debug.Log("Error: " + error.ToString());
     }
 
-    void OnShowIntersitial(string location)
+    void OnShowInterstitial(string location)
     {
         FlurryAnalytics.Instance().LogEvent("Event_User_Viewed_Ad_Chartboost");
         Debug.Log("Intersitial is being shown on location: " + location);
     }
 
-    void OnCloseIntersitial(string location)
+    void OnCloseInterstitial(string location)
     {
         FlurryAnalytics.Instance().LogEvent("Event_User_Closed_Ad_Chartboost");
         Debug.Log("Intersitial was closed on location: " + location);
     }
 
-    void OnClickedIntersitial(string location)
+    void OnClickedInterstitial(string location)
     {
         FlurryAnalytics.Instance().LogEvent("Event_User_Clicked_Ad_Chartboost");
         Debug.Log("Intersitial was clicked on location: " + location);
     }
 
 
-    void OnCacheIntiristial(string location)
+    void OnCacheInterstitial(string location)
     {
         Debug.Log("Intersitial has been cached on location: " + location);
     }
         
-    void OnDismissIntersitial(string location)
+    void OnDismissInterstitial(string location)
     {
         // Dismiss is the only callback passed on to the game. DONT_REQUIRE_LISTENER lets it
         // broadcast with nobody subscribed.

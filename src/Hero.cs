@@ -103,7 +103,7 @@ public class Hero : CharacterBase
 			{
 				KeyValuePair<CharacterBase.BuffableStats, float> statBuff = enumerator.Current;
 				EventManager<CharacterBase.BuffableStats, float>.Broadcast(GAME_EVENTS.INTERFACE_BUFF_ADDED, statBuff.Key, newBuff.maxDuration);
-				base.ModifyCharaterStat(statBuff.Key, statBuff.Value);
+				base.ModifyCharacterStat(statBuff.Key, statBuff.Value);
 			}
 		}
 		this.buffDict.Add(newBuff.nameStr, newBuff);

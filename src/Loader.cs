@@ -29,13 +29,13 @@ public class Loader : MonoBehaviour
     void OnEnable()
     {
         EventManager<AdColonyService.EAdColonyResult>.AddListener(GAME_EVENTS.SERVICES_ADCOLONY_RESULT, OnAdColonyResult);
-        EventManager.AddListener(GAME_EVENTS.SERVICES_CHARTBOOST_DISMISSED, OnIntersitialDismissed);
+        EventManager.AddListener(GAME_EVENTS.SERVICES_CHARTBOOST_DISMISSED, OnInterstitialDismissed);
     }
 
     void OnDisable()
     {
         EventManager<AdColonyService.EAdColonyResult>.RemoveListener(GAME_EVENTS.SERVICES_ADCOLONY_RESULT, OnAdColonyResult);
-        EventManager.RemoveListener(GAME_EVENTS.SERVICES_CHARTBOOST_DISMISSED, OnIntersitialDismissed);
+        EventManager.RemoveListener(GAME_EVENTS.SERVICES_CHARTBOOST_DISMISSED, OnInterstitialDismissed);
     }
 
     IEnumerator Start()
@@ -156,7 +156,7 @@ public class Loader : MonoBehaviour
         proceedToNextLevel = true;
     }
 
-    private void OnIntersitialDismissed()
+    private void OnInterstitialDismissed()
     {
         Debug.Log("Chartboost ad dismissed");
         proceedToNextLevel = true;

@@ -195,7 +195,7 @@ public class UserDataManager : MonoSingleton<UserDataManager>
     }
 
     /// <summary>
-    /// DeleteAll also removes TutorialShown, AutoFBLogin and AutoGameServiceLogin.
+    /// DeleteAll also removes TutorialShown, FBAutoLogin and AutoGameServiceLogin.
     /// </summary>
     public void Clear()
     {
